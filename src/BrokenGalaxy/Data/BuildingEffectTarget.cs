@@ -1,0 +1,10 @@
+namespace BrokenGalaxy.Data
+{
+    /// <summary>
+    /// Production a building boosts.
+    /// </summary>
+    internal enum BuildingEffectTarget : byte
+    {
+        ShipProduction, MineProduction, TechProduction
+    }
+}

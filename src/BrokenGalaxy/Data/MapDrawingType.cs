@@ -1,0 +1,10 @@
+namespace BrokenGalaxy.Data
+{
+    /// <summary>
+    /// How a planet is drawn on the map.
+    /// </summary>
+    internal enum MapDrawingType : byte
+    {
+        Planet, Asteroids
+    }
+}

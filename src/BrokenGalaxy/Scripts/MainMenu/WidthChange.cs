@@ -1,0 +1,22 @@
+using System;
+
+using Duality;
+using Duality.Resources;
+using Duality.Components;
+using Duality.Drawing;
+
+namespace BrokenGalaxy.Scripts.MainMenu
+{
+    public class WidthChange : SnowyPeak.Duality.Plugin.Frozen.UI.Resources.Script
+    {
+        public override void Execute(GameObject inSource, object inParameter)
+        {
+            // Only float parameters are handled; anything else is ignored.
+            if (inParameter is float)
+            {
+                // Convert.ToInt32 rounds to nearest, ties to even, so 2.5 becomes 2.
+                GameData.Instance.MapParameters.ChangeWidth(Convert.ToInt32(inParameter));
+            }
+        }
+    }
+}
