@@ -36,7 +36,7 @@ namespace BrokenGalaxy
         {
             base.InitPlugin();
 
-            Resources.Scene.Entered += _sceneEnteredHandler;
+            Scene.Entered += _sceneEnteredHandler;
             ContentProvider.ResourceResolve += _resourceResolveHandler;
         }
 
@@ -74,7 +74,7 @@ namespace BrokenGalaxy
         {
             base.OnDisposePlugin();
             // Unsubscribing avoids static events keeping this plugin alive after it is disposed.
-            Resources.Scene.Entered -= _sceneEnteredHandler;
+            Scene.Entered -= _sceneEnteredHandler;
             ContentProvider.ResourceResolve -= _resourceResolveHandler;
         }
 

@@ -1,5 +1,4 @@
 using Duality;
-using OpenTK;
 
 namespace Duality_
 {

@@ -3,7 +3,6 @@ using Duality;
 using Duality.Editor;
 using Duality.Components.Physics;
 using Duality.Components.Renderers;
-using OpenTK;
 using SnowyPeak.Duality.Plugin.Frozen.Core;
 using SnowyPeak.Duality.Plugin.Frozen.FX.Components;
 

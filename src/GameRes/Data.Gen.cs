@@ -109,6 +109,7 @@ namespace GameRes
 		public static ContentRef<Pixmap> poisonblock_Pixmap { get { return ContentProvider.RequestContent<Pixmap>(@"Data\poisonblock.Pixmap.res"); } }
 		public static ContentRef<Texture> poisonblock_Texture { get { return ContentProvider.RequestContent<Texture>(@"Data\poisonblock.Texture.res"); } }
 		public static ContentRef<Prefab> PoisonGas_Prefab { get { return ContentProvider.RequestContent<Prefab>(@"Data\PoisonGas.Prefab.res"); } }
+		public static ContentRef<Sound> PongBlipF4_Sound { get { return ContentProvider.RequestContent<Sound>(@"Data\PongBlipF4.Sound.res"); } }
 		public static ContentRef<Material> righttopdefaultblock_Material { get { return ContentProvider.RequestContent<Material>(@"Data\righttopdefaultblock.Material.res"); } }
 		public static ContentRef<Pixmap> righttopdefaultblock_Pixmap { get { return ContentProvider.RequestContent<Pixmap>(@"Data\righttopdefaultblock.Pixmap.res"); } }
 		public static ContentRef<Texture> righttopdefaultblock_Texture { get { return ContentProvider.RequestContent<Texture>(@"Data\righttopdefaultblock.Texture.res"); } }

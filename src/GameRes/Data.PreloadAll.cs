@@ -87,6 +87,7 @@ namespace GameRes
 			Data.poisonblock_Pixmap.MakeAvailable();
 			Data.poisonblock_Texture.MakeAvailable();
 			Data.PoisonGas_Prefab.MakeAvailable();
+			Data.PongBlipF4_Sound.MakeAvailable();
 			Data.righttopdefaultblock_Material.MakeAvailable();
 			Data.righttopdefaultblock_Pixmap.MakeAvailable();
 			Data.righttopdefaultblock_Texture.MakeAvailable();

@@ -16,7 +16,7 @@ namespace Space_Station_Escape
 
         public void OnUpdate()
         {
-            if (Time.GameTimer.Seconds - timeCreated >= lifetime)
+            if (Time.GameTimer.TotalSeconds - timeCreated >= lifetime)
             {
                 this.GameObj.DisposeLater();
             }
@@ -28,7 +28,7 @@ namespace Space_Station_Escape
             // spawn.
             if (context == InitContext.AddToScene)
             {
-                timeCreated = (float) Time.GameTimer.Seconds;
+                timeCreated = (float) Time.GameTimer.TotalSeconds;
             }
         }
 

@@ -7,7 +7,7 @@ namespace Space_Station_Escape
     {
         public void OnCollisionBegin(Component sender, CollisionEventArgs args)
         {
-            Player p = sender.GameObj.GetComponent<Player>();
+            Player p = args.CollideWith.GetComponent<Player>();
             // Non-players pass without effect; the first player to touch the key takes it and the
             // key object is disposed.
             if (p == null)

@@ -2,7 +2,6 @@ using System;
 using Duality;
 using Duality.Components;
 using Duality.Resources;
-using OpenTK;
 
 namespace Space_Station_Escape
 {

@@ -13,7 +13,7 @@ namespace Space_Station_Escape
         /// </summary>
         public void OnCollisionBegin(Component sender, CollisionEventArgs args)
         {
-            Player p = sender.GameObj.GetComponent<Player>();
+            Player p = args.CollideWith.GetComponent<Player>();
             if (p != null)
             {
                 p.heal(healAmount);

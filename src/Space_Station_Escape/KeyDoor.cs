@@ -7,7 +7,7 @@ namespace Space_Station_Escape
     {
         public void OnCollisionBegin(Component sender, CollisionEventArgs args)
         {
-            Player p = sender.GameObj.GetComponent<Player>();
+            Player p = args.CollideWith.GetComponent<Player>();
             // Only a player holding a key opens the door; hasKey stays set, so the same key opens
             // further doors.
             if (p != null && p.hasKey)

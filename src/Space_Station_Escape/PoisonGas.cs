@@ -19,7 +19,7 @@ namespace Space_Station_Escape
         {
             if (context == InitContext.AddToScene)
             {
-                castedAt = Time.GameTimer.Seconds;
+                castedAt = (float) Time.GameTimer.TotalSeconds;
                 // Sensor shapes let players walk through the gas while still raising collision
                 // events.
                 foreach (ShapeInfo shape in this.GameObj.RigidBody.Shapes)
@@ -38,7 +38,7 @@ namespace Space_Station_Escape
             // Only the first body to enter is tracked; a non-player sets null.
             if (currentlyDamagingPlayer == null)
             {
-                currentlyDamagingPlayer = sender.GameObj.GetComponent<Player>();
+                currentlyDamagingPlayer = args.CollideWith.GetComponent<Player>();
             }
         }
 
@@ -57,14 +57,14 @@ namespace Space_Station_Escape
             {
                 // Damage is a negative heal of 10, at most once per 1 on the timer; lastDamagedAt
                 // starts at 0.
-                if (Time.GameTimer.Seconds - lastDamagedAt >= 1)
+                if (Time.GameTimer.TotalSeconds - lastDamagedAt >= 1)
                 {
                     currentlyDamagingPlayer.heal(-10);
-                    lastDamagedAt = (float) Time.GameTimer.Seconds;
+                    lastDamagedAt = (float) Time.GameTimer.TotalSeconds;
                 }
             }
 
-            if (Time.GameTimer.Seconds - castedAt >= 100f)
+            if (Time.GameTimer.TotalSeconds - castedAt >= 100f)
             {
                 this.GameObj.DisposeLater();
             }

@@ -2,8 +2,7 @@ using Duality;
 using Duality.Components;
 using Duality.Components.Physics;
 using Duality.Resources;
-using OpenTK;
-using OpenTK.Input;
+using Duality.Input;
 using System.Collections.Generic;
 using System;
 
@@ -65,36 +64,36 @@ namespace Space_Station_Escape
 
             // globalLastCast is set only on load, so this gate only holds every power back until
             // the timer is 1 past loading.
-            if (Time.GameTimer.Seconds - globalLastCast >= 1)
+            if (Time.GameTimer.TotalSeconds - globalLastCast >= 1)
             {
                 // At most one power fires per frame; with several keys held, block beats gas beats
                 // lights.
-                if (DualityApp.Keyboard[DropBlockKey] && Time.GameTimer.Seconds - keyLastcastCooldownPair[DropBlockKey].Item1 >= keyLastcastCooldownPair[DropBlockKey].Item2)
+                if (DualityApp.Keyboard[DropBlockKey] && Time.GameTimer.TotalSeconds - keyLastcastCooldownPair[DropBlockKey].Item1 >= keyLastcastCooldownPair[DropBlockKey].Item2)
                 {
                     // Keeps the cooldown and replaces only the cast time.
-                    keyLastcastCooldownPair[DropBlockKey] = new Tuple<float, float>((float)Time.GameTimer.Seconds, keyLastcastCooldownPair[DropBlockKey].Item2);
+                    keyLastcastCooldownPair[DropBlockKey] = new Tuple<float, float>((float)Time.GameTimer.TotalSeconds, keyLastcastCooldownPair[DropBlockKey].Item2);
                     GameObject newBombBlock = GameRes.Data.BombBlock_Prefab.Res.Instantiate();
                     // Spawned at the AI's own position, Z included.
                     newBombBlock.Transform.Pos = new Vector3(this.GameObj.Transform.Pos.X, this.GameObj.Transform.Pos.Y, this.GameObj.Transform.Pos.Z);
                     Scene.Current.AddObject(newBombBlock);
                 }
-                else if (DualityApp.Keyboard[MakeGasKey] && Time.GameTimer.Seconds - keyLastcastCooldownPair[MakeGasKey].Item1 >= keyLastcastCooldownPair[MakeGasKey].Item2)
+                else if (DualityApp.Keyboard[MakeGasKey] && Time.GameTimer.TotalSeconds - keyLastcastCooldownPair[MakeGasKey].Item1 >= keyLastcastCooldownPair[MakeGasKey].Item2)
                 {
-                    keyLastcastCooldownPair[MakeGasKey] = new Tuple<float, float>((float)Time.GameTimer.Seconds, keyLastcastCooldownPair[MakeGasKey].Item2);
+                    keyLastcastCooldownPair[MakeGasKey] = new Tuple<float, float>((float)Time.GameTimer.TotalSeconds, keyLastcastCooldownPair[MakeGasKey].Item2);
                     GameObject poisonGas = GameRes.Data.PoisonGas_Prefab.Res.Instantiate();
                     poisonGas.Transform.Pos = new Vector3(this.GameObj.Transform.Pos.X, this.GameObj.Transform.Pos.Y, this.GameObj.Transform.Pos.Z);
                     Scene.Current.AddObject(poisonGas);
                 }
-                else if (DualityApp.Keyboard[LightsOffKey] && Time.GameTimer.Seconds - keyLastcastCooldownPair[LightsOffKey].Item1 >= keyLastcastCooldownPair[LightsOffKey].Item2)
+                else if (DualityApp.Keyboard[LightsOffKey] && Time.GameTimer.TotalSeconds - keyLastcastCooldownPair[LightsOffKey].Item1 >= keyLastcastCooldownPair[LightsOffKey].Item2)
                 {
-                    keyLastcastCooldownPair[LightsOffKey] = new Tuple<float, float>((float)Time.GameTimer.Seconds, keyLastcastCooldownPair[LightsOffKey].Item2);
+                    keyLastcastCooldownPair[LightsOffKey] = new Tuple<float, float>((float)Time.GameTimer.TotalSeconds, keyLastcastCooldownPair[LightsOffKey].Item2);
                     foreach (Camera c in Scene.Current.Cameras)
                     {
                         // Cameras now draw only Group2 objects, hiding everything else until the
                         // lights return.
                         c.VisibilityMask = VisibilityFlag.Group2;
                     }
-                    lightsOffLastCast = (float) Time.GameTimer.Seconds;
+                    lightsOffLastCast = (float) Time.GameTimer.TotalSeconds;
                     lightsOff = true;
                 }
             }
@@ -102,7 +101,7 @@ namespace Space_Station_Escape
             if (lightsOff)
             {
                 // Lights return 3 after the cast, well before the 10 lights cooldown ends.
-                if (Time.GameTimer.Seconds - lightsOffLastCast >= 3)
+                if (Time.GameTimer.TotalSeconds - lightsOffLastCast >= 3)
                 {
                     lightsOff = false;
                        foreach (Camera c in Scene.Current.Cameras)
@@ -126,12 +125,12 @@ namespace Space_Station_Escape
                    MakeGasKey = Key.Q;
                    LightsOffKey = Key.R;
                    keyLastcastCooldownPair = new Dictionary<Key, Tuple<float, float>>();
-                   globalLastCast = (float) Time.GameTimer.Seconds;
+                   globalLastCast = (float) Time.GameTimer.TotalSeconds;
                    // Cast times start at load, so each power first becomes usable only after its
                    // own cooldown: 3, 5 and 10.
-                   keyLastcastCooldownPair[DropBlockKey] = new Tuple<float, float>((float)Time.GameTimer.Seconds, 3f);
-                   keyLastcastCooldownPair[MakeGasKey] = new Tuple<float, float>((float)Time.GameTimer.Seconds, 5f);
-                   keyLastcastCooldownPair[LightsOffKey] = new Tuple<float, float>((float)Time.GameTimer.Seconds, 10f);
+                   keyLastcastCooldownPair[DropBlockKey] = new Tuple<float, float>((float)Time.GameTimer.TotalSeconds, 3f);
+                   keyLastcastCooldownPair[MakeGasKey] = new Tuple<float, float>((float)Time.GameTimer.TotalSeconds, 5f);
+                   keyLastcastCooldownPair[LightsOffKey] = new Tuple<float, float>((float)Time.GameTimer.TotalSeconds, 10f);
                }
             }
 

@@ -1,8 +1,8 @@
 namespace BrokenGalaxy.Components
 {
     using System;
-    using BrokenGalaxy.Entities;
-    using BrokenGalaxy.Gameplay;
+    using global::BrokenGalaxy.Entities;
+    using global::BrokenGalaxy.Gameplay;
     using Duality;
     using Duality.Components;
     using Duality.Components.Renderers;

@@ -72,7 +72,7 @@ namespace BrokenGalaxy.Components
 			
 			// create canvas
 			Canvas canvas = new Canvas(device);
-			Rect screenRect = Rect.Align(Alignment.Center, 0.0f, 0.0f, DualityApp.TargetResolution.X, DualityApp.TargetResolution.Y);
+			Rect screenRect = Rect.Align(Alignment.TopLeft, 0.0f, 0.0f, DualityApp.TargetResolution.X, DualityApp.TargetResolution.Y);
 			foreach(StarSystemWidget w in Scene.Current.FindComponents<StarSystemWidget>())
 			{
 				if(w.SystemRef != null)

@@ -1,7 +1,6 @@
 namespace BrokenGalaxy.Components.Drawing
 {
-    using System;
-    using BrokenGalaxy.Entities;
+    using global::BrokenGalaxy.Entities;
     using Duality;
     using Duality.Drawing;
 
@@ -17,7 +16,7 @@ namespace BrokenGalaxy.Components.Drawing
         /// Asteroids are tinted with the owner color only while this planet is colonized; otherwise
         /// the fixed color from the constructor is used.
         /// </summary>
-        private Planet _planetRef;
+        private Entities.Planet _planetRef;
         private float _originalAngle;
         private ColorRgba _color;
         internal static readonly Vector2 ORIGIN = new Vector2(0.02f, 0.02f);
@@ -25,7 +24,7 @@ namespace BrokenGalaxy.Components.Drawing
         //  Constructor  ---------------------------------------------------------------------------
 
         internal Asteroid(
-            Planet inPlanet,
+            Entities.Planet inPlanet,
             Vector2 inOriginalPosition,
             float inOriginalAngle,
             Vector2[] inPoints,

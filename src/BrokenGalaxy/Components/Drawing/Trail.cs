@@ -1,6 +1,6 @@
 namespace BrokenGalaxy.Components.Drawing
 {
-    using BrokenGalaxy.Entities;
+    using global::BrokenGalaxy.Entities;
     using Duality;
     using Duality.Drawing;
     using Colors = SnowyPeak.Duality.Plugin.Frozen.Core.Colors;

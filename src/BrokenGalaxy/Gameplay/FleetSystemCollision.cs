@@ -1,6 +1,6 @@
 using BrokenGalaxy.Entities;
 
-namespace BrokenGalaxy.Data
+namespace BrokenGalaxy.Gameplay
 {
     /// <summary>
     /// Fleet arriving at a star system: it reinforces it or attacks it.
@@ -42,8 +42,9 @@ namespace BrokenGalaxy.Data
         /// Same owner merges the fleet into the system. Otherwise mines absorb ships first, then
         /// the garrison, and the system changes hands once its ships drop below zero.
         /// </summary>
-        public void Solve()
+        public CollisionResult Solve()
         {
+            CollisionResult result = CollisionResult.None;
             if (A.Owner == B.Owner)
             {
                 B.Ships += A.Ships;
@@ -52,6 +53,7 @@ namespace BrokenGalaxy.Data
             {
                 // Precondition: B must be a StarSystem when owners differ.
                 StarSystem sSystem = B as StarSystem;
+                result = CollisionResult.AttackingFleetDestroyed;
                 int shipsL = A.Ships;
                 A.Ships -= sSystem.Mines;
                 sSystem.Mines -= shipsL;
@@ -66,11 +68,13 @@ namespace BrokenGalaxy.Data
                         // ships hit 3 gives -2, then 2.
                         sSystem.Ships = -B.Ships;
                         sSystem.Owner = A.Owner;
+                        result = CollisionResult.StarSystemCaptured;
                     }
                 }
             }
             // The fleet is always emptied, whether it merged, died or took over.
             A.Ships = 0;
+            return result;
         }
     }
 }

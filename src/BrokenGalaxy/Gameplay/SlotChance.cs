@@ -1,6 +1,6 @@
 using BrokenGalaxy.Entities;
 
-namespace BrokenGalaxy.Data
+namespace BrokenGalaxy.Gameplay
 {
     /// <summary>
     /// One planet class and its chance out of 100 of filling a slot.

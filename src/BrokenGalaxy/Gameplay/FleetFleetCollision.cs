@@ -1,6 +1,6 @@
 using BrokenGalaxy.Entities;
 
-namespace BrokenGalaxy.Data
+namespace BrokenGalaxy.Gameplay
 {
     /// <summary>
     /// Clash between two fleets; both lose ships equal to the other's strength.
@@ -45,11 +45,13 @@ namespace BrokenGalaxy.Data
         /// <summary>
         /// Keeps A's count first, since A is reduced before B is. Example: 10 vs 4 gives 6 and -6.
         /// </summary>
-        public void Solve()
+        public CollisionResult Solve()
         {
             int tmp = A.Ships;
             A.Ships -= B.Ships;
             B.Ships -= tmp;
+            return (A.Ships <= 0 ? CollisionResult.AttackingFleetDestroyed : CollisionResult.None)
+                 | (B.Ships <= 0 ? CollisionResult.DefendingFleetDestroyed : CollisionResult.None);
         }
     }
 }

@@ -1,0 +1,282 @@
+// Stand-in for the engine's drawing: colours, vertices, pixel data and a draw device that draws
+// nothing on screen but counts the vertices it is given and records each text with its screen
+// position and colour.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Duality.Components;
+using Duality.Resources;
+using StbImageSharp;
+
+namespace Duality.Drawing
+{
+	public struct ColorRgba : IEquatable<ColorRgba>
+	{
+		public byte R;
+		public byte G;
+		public byte B;
+		public byte A;
+
+		public static readonly ColorRgba White = new ColorRgba(255, 255, 255, 255);
+
+		public ColorRgba(byte r, byte g, byte b, byte a)
+		{
+			R = r;
+			G = g;
+			B = b;
+			A = a;
+		}
+
+		public ColorRgba WithAlpha(float alpha)
+		{
+			return new ColorRgba(R, G, B, ToByte(alpha * 255));
+		}
+
+		/// <summary>
+		/// Components in the 0 to 255 range.
+		/// </summary>
+		public Vector4 ToVector4()
+		{
+			return new Vector4(R, G, B, A);
+		}
+
+		public static ColorRgba operator *(ColorRgba c, float f)
+		{
+			return new ColorRgba(ToByte(c.R * f), ToByte(c.G * f), ToByte(c.B * f), ToByte(c.A * f));
+		}
+
+		public static bool operator ==(ColorRgba a, ColorRgba b) => a.Equals(b);
+		public static bool operator !=(ColorRgba a, ColorRgba b) => !a.Equals(b);
+		public bool Equals(ColorRgba other) => R == other.R && G == other.G && B == other.B && A == other.A;
+		public override bool Equals(object obj) => obj is ColorRgba c && Equals(c);
+		public override int GetHashCode() => (R << 24) | (G << 16) | (B << 8) | A;
+		public override string ToString() => $"#{R:X2}{G:X2}{B:X2}{A:X2}";
+
+		internal static byte ToByte(float f)
+		{
+			return (byte)Math.Max(0, Math.Min(255, Math.Round(f)));
+		}
+	}
+
+	public struct VertexC1P3T2
+	{
+		public Vector3 Pos;
+		public ColorRgba Color;
+		public Vector2 TexCoord;
+	}
+
+	public struct VertexC1P3
+	{
+		public Vector3 Pos;
+		public ColorRgba Color;
+	}
+
+	public enum VertexMode
+	{
+		Quads
+	}
+
+	public interface IDrawDevice
+	{
+		VisibilityFlag VisibilityMask { get; }
+		void PreprocessCoords(ref Vector3 pos, ref float scale);
+		Vector3 GetScreenCoord(Vector3 spacePos);
+		void AddVertices<T>(ContentRef<Material> material, VertexMode mode, T[] vertices) where T : struct;
+		void AddVertices<T>(BatchInfo batch, VertexMode mode, T[] vertices) where T : struct;
+	}
+
+	/// <summary>
+	/// A text drawn in the last frame, at its screen position.
+	/// </summary>
+	public struct DrawnText
+	{
+		public float X;
+		public float Y;
+		public ColorRgba Color;
+		public string Text;
+	}
+
+	/// <summary>
+	/// Each frame every active camera draws the world pass, then the screen overlay pass.
+	/// </summary>
+	public class DrawDevice : IDrawDevice
+	{
+		private static List<DrawnText> texts = new List<DrawnText>();
+		private readonly Camera camera;
+
+		public static IReadOnlyList<DrawnText> LastFrameTexts { get; private set; } = new List<DrawnText>();
+		public static int LastFrameVertices { get; private set; }
+
+		public VisibilityFlag VisibilityMask { get; private set; }
+
+		private DrawDevice(Camera camera, VisibilityFlag mask)
+		{
+			this.camera = camera;
+			VisibilityMask = mask;
+		}
+
+		internal static void RenderScene(Scene scene)
+		{
+			texts = new List<DrawnText>();
+			LastFrameVertices = 0;
+			List<ICmpRenderer> renderers = scene.FindComponents<ICmpRenderer>().Where(r => ((Component)r).Active).ToList();
+			foreach (Camera camera in scene.Cameras.Where(c => c.Active))
+			{
+				VisibilityFlag groups = camera.VisibilityMask & VisibilityFlag.AllGroups;
+				foreach (VisibilityFlag mask in new[] { groups, groups | VisibilityFlag.ScreenOverlay })
+				{
+					var device = new DrawDevice(camera, mask);
+					foreach (ICmpRenderer renderer in renderers)
+					{
+						if (renderer.IsVisible(device)) renderer.Draw(device);
+					}
+				}
+			}
+			LastFrameTexts = texts;
+		}
+
+		internal static void RecordText(float x, float y, ColorRgba color, string text)
+		{
+			texts.Add(new DrawnText { X = x, Y = y, Color = color, Text = text });
+		}
+
+		/// <summary>
+		/// Turns a world position into screen pixels and multiplies the scale by the perspective
+		/// scale at its depth.
+		/// </summary>
+		public void PreprocessCoords(ref Vector3 pos, ref float scale)
+		{
+			scale *= camera.GetScaleAtZ(pos.Z);
+			pos = camera.GetScreenCoord(pos);
+		}
+
+		public Vector3 GetScreenCoord(Vector3 spacePos)
+		{
+			return camera.GetScreenCoord(spacePos);
+		}
+
+		public void AddVertices<T>(ContentRef<Material> material, VertexMode mode, T[] vertices) where T : struct
+		{
+			LastFrameVertices += vertices.Length;
+		}
+
+		public void AddVertices<T>(BatchInfo batch, VertexMode mode, T[] vertices) where T : struct
+		{
+			LastFrameVertices += vertices.Length;
+		}
+	}
+
+	public class CanvasState
+	{
+		public ColorRgba ColorTint { get; set; } = ColorRgba.White;
+	}
+
+	/// <summary>
+	/// Draws in screen pixels.
+	/// </summary>
+	public class Canvas
+	{
+		private readonly IDrawDevice device;
+
+		public CanvasState State { get; private set; } = new CanvasState();
+
+		public Canvas(IDrawDevice device)
+		{
+			this.device = device;
+		}
+
+		public void DrawText(FormattedText text, float x, float y, float z, BatchInfo icons, Alignment align, bool drawBackground)
+		{
+			DrawDevice.RecordText(x, y, State.ColorTint, text.SourceText);
+		}
+	}
+
+	public class FormattedText
+	{
+		public struct Icon
+		{
+			public Rect UVRect;
+			public Vector2 Size;
+			public Vector2 Offset;
+
+			public Icon(Rect uvRect, Vector2 size, Vector2 offset)
+			{
+				UVRect = uvRect;
+				Size = size;
+				Offset = offset;
+			}
+		}
+
+		public string SourceText { get; set; } = string.Empty;
+		public int MaxWidth { get; set; }
+		public Alignment LineAlign { get; set; }
+		public ContentRef<Font>[] Fonts { get; set; }
+		public Icon[] Icons { get; set; }
+
+		public override string ToString()
+		{
+			return SourceText;
+		}
+	}
+
+	public class BatchInfo
+	{
+		public ContentRef<DrawTechnique> Technique { get; private set; }
+		public ColorRgba MainColor { get; private set; }
+		public ContentRef<Texture> MainTexture { get; private set; }
+
+		public BatchInfo(ContentRef<DrawTechnique> technique, ColorRgba mainColor, ContentRef<Texture> mainTexture)
+		{
+			Technique = technique;
+			MainColor = mainColor;
+			MainTexture = mainTexture;
+		}
+
+		public BatchInfo(Material material) : this(material.Technique, material.MainColor, material.MainTexture)
+		{
+		}
+	}
+
+	public class PixelData
+	{
+		public int Width { get; private set; }
+		public int Height { get; private set; }
+		public ColorRgba[] Data { get; private set; }
+
+		public PixelData(int width, int height, ColorRgba[] data)
+		{
+			Width = width;
+			Height = height;
+			Data = data;
+		}
+	}
+
+	public interface IImageCodec
+	{
+		PixelData Read(Stream stream);
+	}
+
+	/// <summary>
+	/// PNG reading, handed on to StbImageSharp.
+	/// </summary>
+	public static class ImageCodec
+	{
+		private class PngCodec : IImageCodec
+		{
+			public PixelData Read(Stream stream)
+			{
+				ImageResult image = ImageResult.FromStream(stream, ColorComponents.RedGreenBlueAlpha);
+				var data = new ColorRgba[image.Width * image.Height];
+				for (int i = 0; i < data.Length; i++)
+					data[i] = new ColorRgba(image.Data[i * 4], image.Data[i * 4 + 1], image.Data[i * 4 + 2], image.Data[i * 4 + 3]);
+				return new PixelData(image.Width, image.Height, data);
+			}
+		}
+
+		public static IImageCodec GetRead(string mimeType)
+		{
+			return mimeType == "image/png" ? new PngCodec() : null;
+		}
+	}
+}
