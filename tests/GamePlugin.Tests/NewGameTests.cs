@@ -1,0 +1,77 @@
+using System.Collections.Generic;
+using System.Linq;
+using BrokenGalaxy;
+using BrokenGalaxy.Components;
+using BrokenGalaxy.Data;
+using BrokenGalaxy.Entities;
+using Duality;
+using Duality.Drawing;
+using Duality.Resources;
+using SnowyPeak.Duality.Plugin.Frozen.Procedural;
+using Xunit;
+
+namespace GamePlugin.Tests
+{
+	public class NewGameTests
+	{
+		private static GameMap Generate(int width, int height, int aiPlayers)
+		{
+			GameData.Instance.MapParameters = new MapParameters { Width = width, Height = height, AIPlayers = aiPlayers, Systems = width * height * 15 / 100 };
+			GameData.Instance.UseMod(Mod.DEFAULT_MOD);
+			GameData.Instance.GameMap.GenerateMap();
+			return GameData.Instance.GameMap;
+		}
+
+		[Fact]
+		public void StartLoadsAMapAndBuildsItInTheGameScene()
+		{
+			var host = Games.NewGame();
+			host.Frames(1);
+
+			Graph<StarSystem> graph = GameData.Instance.GameMap.Graph;
+			Assert.Equal(graph.Nodes, Games.Systems().Select(w => w.SystemRef));
+			Assert.Equal(graph.Links.Count, Scene.Current.FindComponents<LinkRenderer>().Count());
+			Assert.All(graph.Nodes, s => Assert.Contains(DrawDevice.LastFrameTexts, t => t.Text.StartsWith(s.Name + "/n" + s.Ships)));
+			Assert.NotNull(ContentProvider.RequestContent<Material>("#Gen#Nebula1").Res.MainTexture.Res.BasePixmap.Res.MainLayer);
+		}
+
+		[Fact]
+		public void GenerationPlacesSpacedConnectedSystemsAndOneHomePerPlayer()
+		{
+			GameMap map = Generate(14, 10, 2);
+
+			List<StarSystem> systems = map.Graph.Nodes;
+			Assert.Equal(21, systems.Count);
+			Assert.All(systems, a => Assert.All(systems.Where(b => b != a), b =>
+				Assert.True((a.Position - b.Position).Length > 1.5f, $"{a.Position} next to {b.Position}")));
+			Assert.True(Graph<StarSystem>.IsGraphConnected(map.Graph.Links, systems.Count));
+			Assert.All(systems, s => Assert.Contains(s.Name, Mod.DEFAULT_MOD.SystemNames));
+
+			var homes = systems.Where(s => s.Owner != Player.UNASSIGNED).ToList();
+			Assert.Equal(new[] { "AI_0", "AI_1", "HUMAN" }, homes.Select(s => s.Owner.PlayerName).OrderBy(n => n));
+			Assert.All(homes, home =>
+			{
+				Assert.True(home.Planets.Count(p => p != null) >= 3);
+				Assert.Equal(5, home.Ships);
+				Assert.Equal(1, home.Planets.Count(p => p != null && p.IsColonized));
+			});
+		}
+
+		[Fact]
+		public void RestoringTheOriginalStatusRebuildsTheSameGraph()
+		{
+			GameMap map = Generate(10, 10, 1);
+			Graph<StarSystem> original = map.Graph;
+
+			map.Restore(map.OriginalStatus);
+
+			Graph<StarSystem> restored = map.Graph;
+			Assert.NotSame(original, restored);
+			Assert.Equal(original.Nodes.Select(s => (s.Name, s.Position, s.Owner.PlayerName, s.Ships)), restored.Nodes.Select(s => (s.Name, s.Position, s.Owner.PlayerName, s.Ships)));
+			Assert.All(restored.Links, l => Assert.True(restored.Nodes.Any(s => ReferenceEquals(s, l.From)) && restored.Nodes.Any(s => ReferenceEquals(s, l.To))));
+			Assert.Equal(original.Links.Select(l => (l.From.Name, l.To.Name)), restored.Links.Select(l => (l.From.Name, l.To.Name)));
+			Assert.All(restored.Nodes, s => Assert.All(s.Planets.Where(p => p != null), p => Assert.Same(s, p.SystemRef)));
+			Assert.Same(restored.Nodes[0].StarClass, restored.Nodes[1].StarClass);
+		}
+	}
+}
