@@ -157,7 +157,8 @@ namespace SnowyPeak.Duality.Plugin.Frozen.Procedural.Noise
 	{
 		private static readonly float F2 = 0.5f * (MathF.Sqrt(3) - 1);
 		private static readonly float G2 = (3 - MathF.Sqrt(3)) / 6;
-		private static readonly int[,] GRADIENTS = { { 1, 1 }, { -1, 1 }, { 1, -1 }, { -1, -1 }, { 1, 0 }, { -1, 0 }, { 0, 1 }, { 0, -1 } };
+		private static readonly int[] GRADIENT_X = { 1, -1, 1, -1, 1, -1, 0, 0 };
+		private static readonly int[] GRADIENT_Y = { 1, 1, -1, -1, 0, 0, 1, -1 };
 
 		private readonly int[] _permutation = new int[512];
 		private readonly int _octaves;
@@ -206,7 +207,7 @@ namespace SnowyPeak.Duality.Plugin.Frozen.Procedural.Noise
 			if (t < 0) return 0;
 			int g = _permutation[(i & 255) + _permutation[j & 255]] & 7;
 			t *= t;
-			return 70 * t * t * (GRADIENTS[g, 0] * x + GRADIENTS[g, 1] * y);
+			return 70 * t * t * (GRADIENT_X[g] * x + GRADIENT_Y[g] * y);
 		}
 	}
 

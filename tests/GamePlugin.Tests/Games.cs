@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using BrokenGalaxy;
 using BrokenGalaxy.Components;
+using BrokenGalaxy.Entities;
 using Duality;
 using Duality.Resources;
 using Launcher;
@@ -37,14 +38,16 @@ namespace GamePlugin.Tests
 		}
 
 		/// <summary>
-		/// Runs frames until the condition holds, waiting for the map generator's thread.
+		/// Runs frames until the condition holds, waiting for the map generator's thread while the
+		/// Loading scene is on.
 		/// </summary>
 		internal static void RunUntil(this Host host, Func<bool> condition, int maxFrames = 3000)
 		{
-			for (int i = 0; i < maxFrames && !condition(); i++)
+			var clock = System.Diagnostics.Stopwatch.StartNew();
+			for (int i = 0; (i < maxFrames || Scene.Current.Name == "Loading") && clock.Elapsed.TotalSeconds < 60 && !condition(); i++)
 			{
 				host.Frames(1);
-				System.Threading.Thread.Sleep(1);
+				if (Scene.Current.Name == "Loading") System.Threading.Thread.Sleep(1);
 			}
 			Assert.True(condition(), "condition not reached");
 		}
@@ -52,6 +55,47 @@ namespace GamePlugin.Tests
 		internal static StarSystemWidget[] Systems()
 		{
 			return Scene.Current.FindComponents<StarSystemWidget>().ToArray();
+		}
+
+		internal static StarSystemWidget Home(Player player = null)
+		{
+			return Systems().Single(w => w.SystemRef.Owner == (player ?? GameData.Instance.HumanPlayer));
+		}
+
+		internal static StarSystemWidget[] Neighbours(StarSystemWidget system)
+		{
+			var reachable = GameData.Instance.GameMap.GetNodesReachableFrom(system.SystemRef).ToList();
+			return Systems().Where(w => reachable.Contains(w.SystemRef)).ToArray();
+		}
+
+		internal static FleetComponent[] Fleets()
+		{
+			return Scene.Current.FindComponents<FleetComponent>().ToArray();
+		}
+
+		/// <summary>
+		/// The turns a system has been through, from its mine production of a tenth a turn.
+		/// </summary>
+		internal static int Turns(StarSystem system)
+		{
+			return (int)Math.Round((system.Mines + system.MinesProduction) * 10);
+		}
+
+		/// <summary>
+		/// A point of the screen with no widget under it.
+		/// </summary>
+		internal static Vector2 EmptySpot(Host host)
+		{
+			Vector2[] taken = Systems().Select(w => host.ScreenPos(w.GameObj)).ToArray();
+			for (int y = 200; y < 700; y += 20)
+			{
+				for (int x = 20; x < 1260; x += 20)
+				{
+					var spot = new Vector2(x, y);
+					if (taken.All(t => (t - spot).Length > 120)) return spot;
+				}
+			}
+			throw new InvalidOperationException("no empty spot on screen");
 		}
 	}
 }
