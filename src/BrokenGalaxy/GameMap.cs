@@ -239,9 +239,6 @@ namespace BrokenGalaxy
 
             AddPlayer(GameData.Instance.HumanPlayer);
 
-            // Map is now ready to be used.
-            CurrentGenerationStep = GenerationStep.Finished;
-
             // Serializes the generated graph so the starting map can later be rebuilt through
             // Restore.
             using (var mem = new System.IO.MemoryStream())
@@ -253,6 +250,10 @@ namespace BrokenGalaxy
                 bin.WriteObject(Graph);
                 this.OriginalStatus = mem.ToArray();
             }
+
+            // Map is now ready to be used, once its original status is stored: the game starts
+            // changing it as soon as it sees Finished.
+            CurrentGenerationStep = GenerationStep.Finished;
         }
 
         /// <summary>

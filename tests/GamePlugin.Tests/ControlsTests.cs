@@ -91,7 +91,7 @@ namespace GamePlugin.Tests
 		{
 			var host = Games.NewGame();
 			StarSystemWidget home = Games.Home();
-			StarSystemWidget target = Games.Neighbours(home).First();
+			StarSystemWidget target = Games.UnownedNeighbour(home);
 			int defenders = target.SystemRef.Ships;
 
 			host.Click(home.GameObj.Name);
@@ -100,7 +100,7 @@ namespace GamePlugin.Tests
 			FleetComponent fleet = Games.Fleets().Single();
 			Assert.Equal((home, target, 5, 0), (fleet.Source, fleet.Target, fleet.FleetRef.Ships, home.SystemRef.Ships));
 			host.Click("#UI/GameInfo/Fast");
-			host.RunUntil(() => Games.Fleets().Length == 0);
+			host.RunUntil(() => fleet.GameObj.Disposed);
 			Assert.True(target.SystemRef.Owner == GameData.Instance.HumanPlayer ? target.SystemRef.Ships == 5 - defenders : target.SystemRef.Ships == defenders - 5);
 		}
 
@@ -127,30 +127,26 @@ namespace GamePlugin.Tests
 			StarSystemWidget[] neighbours = Games.Neighbours(home);
 			host.Drag(home.GameObj.Name, neighbours[0].GameObj.Name);
 			if (neighbours.Length > 1) host.Drag(home.GameObj.Name, neighbours[1].GameObj.Name);
-			StarSystemWidget target = neighbours.Last();
+			StarSystemWidget target = neighbours.Length > 1 ? neighbours[1] : neighbours[0];
+			// Without colonies the home produces nothing, so its ships stay as set.
+			foreach (Planet planet in home.SystemRef.Planets.Where(p => p != null)) planet.Reset();
 
 			host.Click("#UI/GameInfo/Play");
 			host.RunUntil(() => Games.Fleets().Length == 1, 100);
 			Assert.Equal(target, Games.Fleets()[0].Target);
 
-			// Four ships stay; the fifth sends them all at the next turn.
 			home.SystemRef.Ships = 4;
-			int fleets = 0;
-			for (int i = 0; i < 60; i++)
-			{
-				if (home.SystemRef.Ships > 4) home.SystemRef.Ships = 4;
-				host.Frames(1);
-				fleets += Games.Fleets().Count(f => f.FleetRef.Ships == 4);
-			}
-			Assert.Equal(0, fleets);
+			FleetComponent[] before = Games.Fleets();
+			host.Frames(120);
+			Assert.DoesNotContain(Games.Fleets(), f => f.Source == home && !before.Contains(f));
 			home.SystemRef.Ships = 9;
-			host.RunUntil(() => home.SystemRef.Ships < 9, 100);
-			Assert.Contains(Games.Fleets(), f => f.FleetRef.Ships == 9);
+			host.RunUntil(() => home.SystemRef.Ships == 0, 100);
+			Assert.Contains(Games.Fleets(), f => f.Source == home && f.FleetRef.Ships == 9);
 
 			host.Drag(home.GameObj.Name, home.GameObj.Name);
 			home.SystemRef.Ships = 9;
 			host.Frames(120);
-			Assert.True(home.SystemRef.Ships >= 9);
+			Assert.Equal(9, home.SystemRef.Ships);
 		}
 
 		[Fact]

@@ -30,6 +30,8 @@ namespace GamePlugin.Tests
 		internal static Host NewGame(int width = 10, int height = 10, int aiPlayers = 1)
 		{
 			Host host = Start("BrokenGalaxy");
+			// A map another test generated directly is not taken for the new one.
+			GameData.Instance.GameMap.MarkAsLoaded();
 			GameData.Instance.MapParameters = new MapParameters { Width = width, Height = height, AIPlayers = aiPlayers, Systems = width * height * 15 / 100 };
 			host.Click("UI/MainMenu/NewGame");
 			host.Click("UI/NewGameMenu/Start");
@@ -66,6 +68,23 @@ namespace GamePlugin.Tests
 		{
 			var reachable = GameData.Instance.GameMap.GetNodesReachableFrom(system.SystemRef).ToList();
 			return Systems().Where(w => reachable.Contains(w.SystemRef)).ToArray();
+		}
+
+		/// <summary>
+		/// A neighbour nobody owns. Where only AI homes are next to the system, one of them moves
+		/// to a system further away.
+		/// </summary>
+		internal static StarSystemWidget UnownedNeighbour(StarSystemWidget system)
+		{
+			StarSystemWidget[] neighbours = Neighbours(system);
+			StarSystemWidget neighbour = neighbours.FirstOrDefault(w => w.SystemRef.Owner == Player.UNASSIGNED) ?? neighbours[0];
+			Player owner = neighbour.SystemRef.Owner;
+			if (owner != Player.UNASSIGNED)
+			{
+				neighbour.SystemRef.Owner = Player.UNASSIGNED;
+				Systems().First(w => w.SystemRef.Owner == Player.UNASSIGNED && w != system && !neighbours.Contains(w)).SystemRef.Owner = owner;
+			}
+			return neighbour;
 		}
 
 		internal static FleetComponent[] Fleets()
