@@ -433,10 +433,6 @@ namespace Duality.Resources
 			get { return MainLayer?.Height ?? 0; }
 		}
 
-		public Pixmap()
-		{
-		}
-
 		public Pixmap(PixelData layer)
 		{
 			MainLayer = layer;

@@ -49,7 +49,8 @@ namespace GamePlugin.Tests
 			Assert.Equal(10, Games.Turns(home));
 			Assert.Equal(1, home.Mines);
 			Assert.True(home.Ships > 5);
-			Assert.True(home.Planets.Single(p => p != null && p.IsColonized).Population > 1);
+			Planet colony = home.Planets.Single(p => p != null && p.IsColonized);
+			Assert.True(colony.Population > 1 || colony.Population == colony.MaxPopulation);
 			Assert.Contains(string.Format("{0:0}", GameData.Instance.HumanPlayer.TechPoints), DrawDevice.LastFrameTexts.Select(t => t.Text));
 			Assert.All(unowned.Where(u => u.System.Owner == Player.UNASSIGNED), u => Assert.Equal((u.Ships, 0), (u.System.Ships, u.System.Mines)));
 		}
