@@ -145,9 +145,8 @@ namespace SnowyPeak.Duality.Plugin.Frozen.UI.Widgets
 				Polygon area = GetCustomAreaOnScreen(camera);
 				return area != null && area.Contains(position);
 			}
-			Vector3 pos = GameObj.Transform.Pos;
-			Vector3 center = IsInOverlay ? pos : camera.GetScreenCoord(pos);
-			float scale = IsInOverlay ? 1 : camera.GetScaleAtZ(pos.Z);
+			Vector3 center = GetScreenPos(camera);
+			float scale = IsInOverlay ? 1 : camera.GetScaleAtZ(GameObj.Transform.Pos.Z);
 			return new Rect(center.X + Rect.X * scale, center.Y + Rect.Y * scale, Rect.W * scale, Rect.H * scale).Contains(position);
 		}
 
