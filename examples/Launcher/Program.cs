@@ -19,8 +19,8 @@ namespace Launcher
 			string line;
 			while (!host.Terminated && (line = Console.ReadLine()) != null)
 			{
-				string command = line.Split('#')[0].Trim();
-				if (command.Length == 0) continue;
+				string command = line.Trim();
+				if (command.Length == 0 || command[0] == '#') continue;
 				try
 				{
 					Run(host, command);
