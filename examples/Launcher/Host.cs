@@ -142,8 +142,8 @@ namespace Launcher
 		}
 
 		/// <summary>
-		/// The current scene and resolution, the camera's position, the texts drawn in the last
-		/// frame, and each active object that draws or is a widget with its screen position.
+		/// The current scene and resolution, the camera's position, the texts and materials drawn in
+		/// the last frame, and each active object that draws or is a widget with its screen position.
 		/// </summary>
 		public string Show()
 		{
@@ -154,6 +154,8 @@ namespace Launcher
 				text.AppendLine($"camera {camera.GameObj.FullName} {camera.GameObj.Transform.Pos}");
 			foreach (DrawnText drawn in DrawDevice.LastFrameTexts)
 				text.AppendLine($"text {drawn.X:0},{drawn.Y:0} {drawn.Color} {drawn.Text}");
+			foreach (DrawnMaterial drawn in DrawDevice.LastFrameMaterials)
+				text.AppendLine($"material {drawn.Path} {drawn.Texture?.BasePixmap.Res?.Width ?? 0}x{drawn.Texture?.BasePixmap.Res?.Height ?? 0}");
 			foreach (GameObject obj in Scene.Current.AllObjects.Where(o => o.Active && o.GetComponent<ICmpRenderer>() != null))
 			{
 				Vector2 pos = ScreenPos(obj);

@@ -98,15 +98,27 @@ namespace Duality.Drawing
 	}
 
 	/// <summary>
+	/// A material drawn in the last frame: its content path (null for one made in code) and its
+	/// main texture.
+	/// </summary>
+	public struct DrawnMaterial
+	{
+		public string Path;
+		public Texture Texture;
+	}
+
+	/// <summary>
 	/// Each frame every active camera draws the world pass, then the screen overlay pass.
 	/// </summary>
 	public class DrawDevice : IDrawDevice
 	{
 		private static List<DrawnText> texts = new List<DrawnText>();
+		private static List<DrawnMaterial> materials = new List<DrawnMaterial>();
 		private readonly Camera camera;
 
 		public static IReadOnlyList<DrawnText> LastFrameTexts { get; private set; } = new List<DrawnText>();
 		public static int LastFrameVertices { get; private set; }
+		public static IReadOnlyList<DrawnMaterial> LastFrameMaterials { get; private set; } = new List<DrawnMaterial>();
 
 		public VisibilityFlag VisibilityMask { get; private set; }
 
@@ -119,6 +131,7 @@ namespace Duality.Drawing
 		internal static void RenderScene(Scene scene)
 		{
 			texts = new List<DrawnText>();
+			materials = new List<DrawnMaterial>();
 			LastFrameVertices = 0;
 			List<ICmpRenderer> renderers = scene.FindComponents<ICmpRenderer>().Where(r => ((Component)r).Active).ToList();
 			foreach (Camera camera in scene.Cameras.Where(c => c.Active))
@@ -134,6 +147,7 @@ namespace Duality.Drawing
 				}
 			}
 			LastFrameTexts = texts;
+			LastFrameMaterials = materials;
 		}
 
 		internal static void RecordText(float x, float y, ColorRgba color, string text)
@@ -156,14 +170,26 @@ namespace Duality.Drawing
 			return camera.GetScreenCoord(spacePos);
 		}
 
+		/// <summary>
+		/// Loads the material to draw with, so an unregistered path goes through ResourceResolve.
+		/// </summary>
 		public void AddVertices<T>(ContentRef<Material> material, VertexMode mode, T[] vertices) where T : struct
 		{
 			LastFrameVertices += vertices.Length;
+			Material res = material.Res;
+			if (res != null) RecordMaterial(material.Path, res.MainTexture.Res);
 		}
 
 		public void AddVertices<T>(BatchInfo batch, VertexMode mode, T[] vertices) where T : struct
 		{
 			LastFrameVertices += vertices.Length;
+			RecordMaterial(null, batch.MainTexture.Res);
+		}
+
+		private static void RecordMaterial(string path, Texture texture)
+		{
+			var drawn = new DrawnMaterial { Path = path, Texture = texture };
+			if (!materials.Contains(drawn)) materials.Add(drawn);
 		}
 	}
 

@@ -4,6 +4,7 @@ using BrokenGalaxy;
 using BrokenGalaxy.Components;
 using BrokenGalaxy.Data;
 using BrokenGalaxy.Entities;
+using BrokenGalaxy.Generators;
 using Duality;
 using Duality.Drawing;
 using Duality.Resources;
@@ -32,7 +33,8 @@ namespace GamePlugin.Tests
 			Assert.Equal(graph.Nodes, Games.Systems().Select(w => w.SystemRef));
 			Assert.Equal(graph.Links.Count, Scene.Current.FindComponents<LinkRenderer>().Count());
 			Assert.All(graph.Nodes, s => Assert.Contains(DrawDevice.LastFrameTexts, t => t.Text.StartsWith(s.Name + "/n" + s.Ships)));
-			Assert.NotNull(ContentProvider.RequestContent<Material>("#Gen#Nebula1").Res.MainTexture.Res.BasePixmap.Res.MainLayer);
+			Assert.All(new[] { "#Gen#Nebula1", "#Gen#Starfield1", "#Gen#Dark1" }, name =>
+				Assert.Same(GeneratedPixmaps.Instance.GetPixmap(name), DrawDevice.LastFrameMaterials.Single(m => m.Path == name).Texture.BasePixmap.Res));
 		}
 
 		[Fact]
