@@ -71,11 +71,6 @@ namespace Duality
 		public static MouseInput Mouse { get; private set; } = new MouseInput();
 		public static SoundDevice Sound { get; private set; } = new SoundDevice();
 
-		public static IReadOnlyList<CorePlugin> Plugins
-		{
-			get { return plugins; }
-		}
-
 		/// <summary>
 		/// The user's resolution once one is set, else the default window size.
 		/// </summary>

@@ -117,7 +117,6 @@ namespace Duality.Drawing
 		private readonly Camera camera;
 
 		public static IReadOnlyList<DrawnText> LastFrameTexts { get; private set; } = new List<DrawnText>();
-		public static int LastFrameVertices { get; private set; }
 		public static IReadOnlyList<DrawnMaterial> LastFrameMaterials { get; private set; } = new List<DrawnMaterial>();
 
 		public VisibilityFlag VisibilityMask { get; private set; }
@@ -132,7 +131,6 @@ namespace Duality.Drawing
 		{
 			texts = new List<DrawnText>();
 			materials = new List<DrawnMaterial>();
-			LastFrameVertices = 0;
 			List<ICmpRenderer> renderers = scene.FindComponents<ICmpRenderer>().Where(r => ((Component)r).Active).ToList();
 			foreach (Camera camera in scene.Cameras.Where(c => c.Active))
 			{
@@ -175,14 +173,12 @@ namespace Duality.Drawing
 		/// </summary>
 		public void AddVertices<T>(ContentRef<Material> material, VertexMode mode, T[] vertices) where T : struct
 		{
-			LastFrameVertices += vertices.Length;
 			Material res = material.Res;
 			if (res != null) RecordMaterial(material.Path, res.MainTexture.Res);
 		}
 
 		public void AddVertices<T>(BatchInfo batch, VertexMode mode, T[] vertices) where T : struct
 		{
-			LastFrameVertices += vertices.Length;
 			RecordMaterial(null, batch.MainTexture.Res);
 		}
 
@@ -222,15 +218,8 @@ namespace Duality.Drawing
 	{
 		public struct Icon
 		{
-			public Rect UVRect;
-			public Vector2 Size;
-			public Vector2 Offset;
-
 			public Icon(Rect uvRect, Vector2 size, Vector2 offset)
 			{
-				UVRect = uvRect;
-				Size = size;
-				Offset = offset;
 			}
 		}
 
@@ -248,14 +237,10 @@ namespace Duality.Drawing
 
 	public class BatchInfo
 	{
-		public ContentRef<DrawTechnique> Technique { get; private set; }
-		public ColorRgba MainColor { get; private set; }
 		public ContentRef<Texture> MainTexture { get; private set; }
 
 		public BatchInfo(ContentRef<DrawTechnique> technique, ColorRgba mainColor, ContentRef<Texture> mainTexture)
 		{
-			Technique = technique;
-			MainColor = mainColor;
 			MainTexture = mainTexture;
 		}
 
@@ -268,13 +253,11 @@ namespace Duality.Drawing
 	{
 		public int Width { get; private set; }
 		public int Height { get; private set; }
-		public ColorRgba[] Data { get; private set; }
 
 		public PixelData(int width, int height, ColorRgba[] data)
 		{
 			Width = width;
 			Height = height;
-			Data = data;
 		}
 	}
 
@@ -293,10 +276,7 @@ namespace Duality.Drawing
 			public PixelData Read(Stream stream)
 			{
 				ImageResult image = ImageResult.FromStream(stream, ColorComponents.RedGreenBlueAlpha);
-				var data = new ColorRgba[image.Width * image.Height];
-				for (int i = 0; i < data.Length; i++)
-					data[i] = new ColorRgba(image.Data[i * 4], image.Data[i * 4 + 1], image.Data[i * 4 + 2], image.Data[i * 4 + 3]);
-				return new PixelData(image.Width, image.Height, data);
+				return new PixelData(image.Width, image.Height, new ColorRgba[image.Width * image.Height]);
 			}
 		}
 

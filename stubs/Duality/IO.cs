@@ -47,7 +47,6 @@ namespace Duality.Editor
 	[Flags]
 	public enum MemberFlags
 	{
-		None = 0,
 		Invisible = 1,
 		ReadOnly = 2
 	}
@@ -55,22 +54,16 @@ namespace Duality.Editor
 	[AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
 	public class EditorHintFlagsAttribute : Attribute
 	{
-		public MemberFlags Flags { get; private set; }
-
 		public EditorHintFlagsAttribute(MemberFlags flags)
 		{
-			Flags = flags;
 		}
 	}
 
 	[AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
 	public class EditorHintDecimalPlacesAttribute : Attribute
 	{
-		public int Places { get; private set; }
-
 		public EditorHintDecimalPlacesAttribute(int places)
 		{
-			Places = places;
 		}
 	}
 }

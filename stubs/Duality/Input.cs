@@ -82,7 +82,6 @@ namespace Duality.Input
 		private readonly HashSet<Key> pressed = new HashSet<Key>();
 
 		public event EventHandler<KeyboardKeyEventArgs> KeyDown;
-		public event EventHandler<KeyboardKeyEventArgs> KeyUp;
 
 		public bool this[Key key]
 		{
@@ -103,7 +102,7 @@ namespace Duality.Input
 
 		public void Release(Key key)
 		{
-			if (down.Remove(key)) KeyUp?.Invoke(this, new KeyboardKeyEventArgs(key));
+			down.Remove(key);
 		}
 
 		internal void EndFrame()

@@ -90,7 +90,6 @@ namespace Duality
 	[Flags]
 	public enum VisibilityFlag : uint
 	{
-		None = 0,
 		Group1 = 1 << 1,
 		Group2 = 1 << 2,
 		AllGroups = 0x7FFFFFFF,

@@ -243,7 +243,7 @@ namespace Duality.Resources
 
 		public GameObject FindGameObject(string name, bool activeOnly = false)
 		{
-			return AllObjects.FirstOrDefault(o => (o.Name == name || o.FullName == name) && (!activeOnly || o.Active));
+			return AllObjects.FirstOrDefault(o => o.Name == name && (!activeOnly || o.Active));
 		}
 
 		public IEnumerable<GameObject> FindGameObjects<T>() where T : class

@@ -272,10 +272,7 @@ namespace SnowyPeak.Duality.Plugin.Frozen.UI.Widgets
 		[Flags]
 		public enum ModifierKeys
 		{
-			None = 0,
-			Shift = 1,
-			Control = 2,
-			Alt = 4
+			None = 0
 		}
 
 		public Widget HoveredElement { get; private set; }

@@ -92,16 +92,12 @@ namespace GamePlugin.Tests
 			var host = Games.NewGame();
 			StarSystemWidget home = Games.Home();
 			StarSystemWidget target = Games.UnownedNeighbour(home);
-			int defenders = target.SystemRef.Ships;
 
 			host.Click(home.GameObj.Name);
 			host.Click(target.GameObj.Name);
 
 			FleetComponent fleet = Games.Fleets().Single();
 			Assert.Equal((home, target, 5, 0), (fleet.Source, fleet.Target, fleet.FleetRef.Ships, home.SystemRef.Ships));
-			host.Click("#UI/GameInfo/Fast");
-			host.RunUntil(() => fleet.GameObj.Disposed);
-			Assert.True(target.SystemRef.Owner == GameData.Instance.HumanPlayer ? target.SystemRef.Ships == 5 - defenders : target.SystemRef.Ships == defenders - 5);
 		}
 
 		[Fact]

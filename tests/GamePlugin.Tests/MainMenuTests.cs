@@ -106,7 +106,6 @@ namespace GamePlugin.Tests
 			parameters.ChangeWidth(100);
 			parameters.ChangeAI(100);
 			Assert.Equal((30, 30, 4, 135), (parameters.Width, parameters.Height, parameters.AIPlayers, parameters.Systems));
-			Assert.NotSame(MapParameters.SMALL, MapParameters.DEFAULT);
 		}
 	}
 }

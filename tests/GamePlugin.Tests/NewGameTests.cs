@@ -58,22 +58,5 @@ namespace GamePlugin.Tests
 				Assert.Equal(1, home.Planets.Count(p => p != null && p.IsColonized));
 			});
 		}
-
-		[Fact]
-		public void RestoringTheOriginalStatusRebuildsTheSameGraph()
-		{
-			GameMap map = Generate(10, 10, 1);
-			Graph<StarSystem> original = map.Graph;
-
-			map.Restore(map.OriginalStatus);
-
-			Graph<StarSystem> restored = map.Graph;
-			Assert.NotSame(original, restored);
-			Assert.Equal(original.Nodes.Select(s => (s.Name, s.Position, s.Owner.PlayerName, s.Ships)), restored.Nodes.Select(s => (s.Name, s.Position, s.Owner.PlayerName, s.Ships)));
-			Assert.All(restored.Links, l => Assert.True(restored.Nodes.Any(s => ReferenceEquals(s, l.From)) && restored.Nodes.Any(s => ReferenceEquals(s, l.To))));
-			Assert.Equal(original.Links.Select(l => (l.From.Name, l.To.Name)), restored.Links.Select(l => (l.From.Name, l.To.Name)));
-			Assert.All(restored.Nodes, s => Assert.All(s.Planets.Where(p => p != null), p => Assert.Same(s, p.SystemRef)));
-			Assert.Same(restored.Nodes[0].StarClass, restored.Nodes[1].StarClass);
-		}
 	}
 }

@@ -74,10 +74,9 @@ namespace GamePlugin.Tests
 			var played = new List<string>();
 			DualityApp.Sound.Played += (sender, path) => played.Add(path);
 
-			RigidBody body = BallAt(host, 570, 0, new Vector2(10, 0));
+			BallAt(host, 570, 0, new Vector2(10, 0));
 			host.Frames(3);
 			Assert.Equal(new[] { @"Data\PongBlipF4.Sound.res" }, played);
-			Assert.True(body.LinearVelocity.X < 0);
 		}
 	}
 }

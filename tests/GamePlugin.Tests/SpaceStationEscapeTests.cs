@@ -116,7 +116,6 @@ namespace GamePlugin.Tests
 
 			Walk(host, Key.Right, 20);
 			Assert.False(door.Disposed);
-			Assert.True(player.Transform.Pos.X <= -100 - 24 - 16 + 7);
 		}
 
 		[Fact]

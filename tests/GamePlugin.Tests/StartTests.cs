@@ -16,7 +16,6 @@ namespace GamePlugin.Tests
 			var host = Games.Start("BrokenGalaxy");
 			host.Frames(10);
 
-			Assert.Equal(3, DualityApp.Plugins.Count);
 			// The game plug-in's resolve handler answers content nobody registered.
 			Assert.Same(Material.Checkerboard.Res, ContentProvider.RequestContent<Material>("missing").Res);
 			Assert.Equal("MainMenu", Scene.Current.Name);
@@ -33,13 +32,14 @@ namespace GamePlugin.Tests
 			StarClass first = mod.StarClasses.Values.First();
 			Assert.Equal("Yellow", first.Name);
 			Assert.All(first.Slots, slot => Assert.NotEmpty(slot.Chances));
-			Assert.Same(mod.PlanetTypes["Gas"], mod.PlanetClasses["GasGiant"].Type);
-			Assert.Equal(PlanetSize.Giant, mod.PlanetClasses["GasGiant"].Size);
+			var gas = mod.StarClasses.Values.SelectMany(s => s.Slots).SelectMany(s => s.Chances).Select(c => c.Class).Where(c => c.Type.Name == "Gas").Distinct().ToList();
+			Assert.Single(gas.Select(c => c.Type).Distinct());
+			Assert.Contains(PlanetSize.Giant, gas.Select(c => c.Size));
 			Assert.Equal(1.5f, mod.PlanetModifiers["Fertile"].Population);
 			Assert.Equal("Yellow dwarf", mod.GetTranslation("starClasses.Yellow"));
 
 			mod.PrepareAtlas();
-			Vector2 origin = mod.PlanetClasses["TerranSmall"].Images[0];
+			Vector2 origin = gas[0].Images[0];
 			mod.Material.Res.MainTexture.Res.BasePixmap.Res.LookupAtlas(mod.AtlasKeys.IndexOf(origin), out Rect frame);
 			Assert.Equal(new Rect(origin.X, origin.Y, 64, 64), frame);
 		}

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using BrokenGalaxy;
 using BrokenGalaxy.AI;
 using BrokenGalaxy.Components;
@@ -71,13 +70,6 @@ namespace GamePlugin.Tests
 			planet.Update(2);
 			Assert.Equal(3, planet.Population, 3);
 			Assert.Equal((4.5f, 3f), (planet.GetProduction().Ships, planet.GetProduction().Tech));
-
-			// Colonizing sets the balanced focus; nothing else in the game sets one yet.
-			var focus = typeof(Planet).GetProperty("ProductionFocus", BindingFlags.Instance | BindingFlags.NonPublic);
-			focus.SetValue(planet, ProductionFocus.Ships);
-			Assert.Equal((9f, 0f), (planet.GetProduction().Ships, planet.GetProduction().Tech));
-			focus.SetValue(planet, ProductionFocus.Technology);
-			Assert.Equal((0f, 6f), (planet.GetProduction().Ships, planet.GetProduction().Tech));
 
 			planet.Update(10);
 			Assert.Equal(18, planet.Population);

@@ -29,11 +29,9 @@ namespace BrokenGalaxy.Data
         /// </summary>
         private const int ATLAS_FRAME_SIZE = 64;
 
-        internal Dictionary<string, PlanetType> PlanetTypes { get; private set; }
-        internal Dictionary<string, PlanetClass> PlanetClasses { get; private set; }
+        private readonly Dictionary<string, string> _translations = new Dictionary<string, string>();
         internal Dictionary<string, StarClass> StarClasses { get; private set; }
         internal Dictionary<string, PlanetModifier> PlanetModifiers { get; private set; }
-        internal Dictionary<string, string> Translations { get; private set; }
         internal List<string> SystemNames { get; private set; }
 
         /// <summary>
@@ -55,19 +53,18 @@ namespace BrokenGalaxy.Data
                 jRoot = JObject.Parse(reader.ReadToEnd());
             }
 
-            PlanetTypes = JsonLoader.LoadPlanetTypes(jRoot["planetTypes"]).ToDictionary(p => p.Key, p => p.Value);
-            PlanetClasses = JsonLoader.LoadPlanetClasses(jRoot["planetClasses"], PlanetTypes).ToDictionary(p => p.Key, p => p.Value);
-            StarClasses = JsonLoader.LoadStarClasses(jRoot["starClasses"], PlanetClasses).ToDictionary(p => p.Key, p => p.Value);
+            var planetTypes = JsonLoader.LoadPlanetTypes(jRoot["planetTypes"]).ToDictionary(p => p.Key, p => p.Value);
+            var planetClasses = JsonLoader.LoadPlanetClasses(jRoot["planetClasses"], planetTypes).ToDictionary(p => p.Key, p => p.Value);
+            StarClasses = JsonLoader.LoadStarClasses(jRoot["starClasses"], planetClasses).ToDictionary(p => p.Key, p => p.Value);
             PlanetModifiers = JsonLoader.LoadPlanetModifiers(jRoot["planetModifiers"]).ToDictionary(p => p.Key, p => p.Value);
             // A key repeated by a later language replaces the earlier string.
-            Translations = new Dictionary<string, string>();
             foreach (var translation in JsonLoader.LoadTranslations(jRoot["translations"]))
             {
-                Translations[translation.Key] = translation.Value;
+                _translations[translation.Key] = translation.Value;
             }
             SystemNames = jRoot["systemNames"].Values<string>().ToList();
 
-            AtlasKeys = PlanetClasses.Values.SelectMany(c => c.Images)
+            AtlasKeys = planetClasses.Values.SelectMany(c => c.Images)
                                      .Concat(StarClasses.Values.SelectMany(c => c.Images))
                                      .Distinct()
                                      .ToList();
@@ -89,7 +86,7 @@ namespace BrokenGalaxy.Data
         internal string GetTranslation(string key)
         {
             string value;
-            return Translations.TryGetValue(key, out value) ? value : key;
+            return _translations.TryGetValue(key, out value) ? value : key;
         }
     }
 }
