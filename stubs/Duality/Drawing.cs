@@ -1,6 +1,6 @@
-// Stand-in for the engine's drawing: colours, vertices, pixel data and a draw device that draws
-// nothing on screen but counts the vertices it is given and records each text with its screen
-// position and colour.
+// Stand-in for the engine's drawing: colours, vertices, pixel sizes and a draw device that draws
+// nothing on screen but loads and records each material it is given and records each text with
+// its screen position and colour.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -244,8 +244,9 @@ namespace Duality.Drawing
 			MainTexture = mainTexture;
 		}
 
-		public BatchInfo(Material material) : this(material.Technique, material.MainColor, material.MainTexture)
+		public BatchInfo(Material material)
 		{
+			MainTexture = material.MainTexture;
 		}
 	}
 
@@ -276,7 +277,7 @@ namespace Duality.Drawing
 			public PixelData Read(Stream stream)
 			{
 				ImageResult image = ImageResult.FromStream(stream, ColorComponents.RedGreenBlueAlpha);
-				return new PixelData(image.Width, image.Height, new ColorRgba[image.Width * image.Height]);
+				return new PixelData(image.Width, image.Height, null);
 			}
 		}
 

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Duality.Components;
 using Duality.Components.Physics;
 using Duality.Drawing;
@@ -66,11 +67,19 @@ namespace Duality
 	public class DontSerializeAttribute : Attribute
 	{
 		/// <summary>
-		/// True for fields marked with this attribute or as not serialized.
+		/// The instance fields of the type and its base types, private ones included, except those
+		/// marked with this attribute or as not serialized.
 		/// </summary>
-		internal static bool Skips(System.Reflection.FieldInfo field)
+		internal static IEnumerable<FieldInfo> SerializedFields(Type type)
 		{
-			return field.IsDefined(typeof(NonSerializedAttribute), false) || field.IsDefined(typeof(DontSerializeAttribute), false);
+			for (; type != null; type = type.BaseType)
+			{
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (!field.IsDefined(typeof(NonSerializedAttribute), false) && !field.IsDefined(typeof(DontSerializeAttribute), false))
+						yield return field;
+				}
+			}
 		}
 	}
 

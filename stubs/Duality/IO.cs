@@ -106,13 +106,7 @@ namespace Duality.Serialization
 		{
 			protected override List<MemberInfo> GetSerializableMembers(Type objectType)
 			{
-				var fields = new List<MemberInfo>();
-				for (Type type = objectType; type != null && type != typeof(object); type = type.BaseType)
-				{
-					fields.AddRange(type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-						.Where(f => !DontSerializeAttribute.Skips(f)));
-				}
-				return fields;
+				return DontSerializeAttribute.SerializedFields(objectType).ToList<MemberInfo>();
 			}
 
 			protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)

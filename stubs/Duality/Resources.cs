@@ -337,14 +337,8 @@ namespace Duality.Resources
 
 		private static void CopyFields(object original, object copy, Dictionary<object, object> copies)
 		{
-			for (Type type = original.GetType(); type != null; type = type.BaseType)
-			{
-				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				{
-					if (DontSerializeAttribute.Skips(field)) continue;
-					field.SetValue(copy, CloneValue(field.GetValue(original), copies));
-				}
-			}
+			foreach (FieldInfo field in DontSerializeAttribute.SerializedFields(original.GetType()))
+				field.SetValue(copy, CloneValue(field.GetValue(original), copies));
 		}
 
 		private static object CloneValue(object value, Dictionary<object, object> copies)
@@ -383,8 +377,6 @@ namespace Duality.Resources
 	{
 		public static readonly ContentRef<Material> Checkerboard = new Material(DrawTechnique.Alpha, ColorRgba.White, Texture.White);
 
-		public ContentRef<DrawTechnique> Technique { get; set; }
-		public ColorRgba MainColor { get; set; } = ColorRgba.White;
 		public ContentRef<Texture> MainTexture { get; set; }
 
 		public Material()
@@ -393,8 +385,6 @@ namespace Duality.Resources
 
 		public Material(ContentRef<DrawTechnique> technique, ColorRgba mainColor, ContentRef<Texture> mainTexture)
 		{
-			Technique = technique;
-			MainColor = mainColor;
 			MainTexture = mainTexture;
 		}
 	}
