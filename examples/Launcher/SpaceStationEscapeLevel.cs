@@ -16,8 +16,8 @@ namespace Launcher
 	{
 		public static Scene Build()
 		{
-			Register(@"Data\BombBlock.Prefab.res", new Prefab(Template<BombBlock>("BombBlock", 24, BodyType.Static)));
-			Register(@"Data\PoisonGas.Prefab.res", new Prefab(Template<PoisonGas>("PoisonGas", 64, BodyType.Static)));
+			Register(@"Data\BombBlock.Prefab.res", new Prefab(Template<BombBlock>("BombBlock", 24, BodyType.Static, false)));
+			Register(@"Data\PoisonGas.Prefab.res", new Prefab(Template<PoisonGas>("PoisonGas", 64, BodyType.Static, false)));
 			Scene level = Register(@"Data\Level.Scene.res", new Scene());
 
 			Object("Camera", level, 0, 0, -700).With<FocusCamera>().GameObj.With<Camera>();
@@ -32,27 +32,22 @@ namespace Launcher
 
 		private static void Body<T>(Scene level, string name, float x, float y, float radius, BodyType type, bool sensor) where T : Component
 		{
-			GameObject obj = Object(name, level, x, y);
-			Shape(obj, radius, type, sensor);
-			obj.With<T>();
+			GameObject obj = Template<T>(name, radius, type, sensor);
+			obj.Transform.Pos = new Vector3(x, y, 0);
+			level.AddObject(obj);
 		}
 
-		private static GameObject Template<T>(string name, float radius, BodyType type) where T : Component
+		private static GameObject Template<T>(string name, float radius, BodyType type, bool sensor) where T : Component
 		{
 			var obj = new GameObject(name);
-			Shape(obj, radius, type, false);
-			obj.With<T>();
-			return obj;
-		}
-
-		private static void Shape(GameObject obj, float radius, BodyType type, bool sensor)
-		{
 			obj.With<SpriteRenderer>(s => s.Rect = Rect.Align(Alignment.Center, 0, 0, radius * 2, radius * 2));
 			obj.With<RigidBody>(b =>
 			{
 				b.BodyType = type;
 				b.AddShape(new CircleShapeInfo(radius, Vector2.Zero) { IsSensor = sensor });
 			});
+			obj.With<T>();
+			return obj;
 		}
 	}
 }
