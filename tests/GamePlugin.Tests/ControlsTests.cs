@@ -5,7 +5,6 @@ using BrokenGalaxy.Controllers;
 using BrokenGalaxy.Entities;
 using Duality;
 using Duality.Components;
-using Duality.Drawing;
 using Duality.Input;
 using Duality.Resources;
 using Launcher;
@@ -19,12 +18,6 @@ namespace GamePlugin.Tests
 		private static GameController Controller()
 		{
 			return Scene.Current.FindComponent<GameController>();
-		}
-
-		private static string[] Texts(Host host)
-		{
-			host.Frames(1);
-			return DrawDevice.LastFrameTexts.Select(t => t.Text).ToArray();
 		}
 
 		[Fact]
@@ -153,7 +146,7 @@ namespace GamePlugin.Tests
 			StarSystem system = home.SystemRef;
 
 			host.Click(home.GameObj.Name, MouseButton.Right);
-			string[] texts = Texts(host);
+			string[] texts = Games.Texts(host);
 			Assert.Contains($"{system.Name}/n/f[1]{system.StarClass.Name}", texts);
 			Assert.Contains("Ships/n/f[1]5", texts);
 			Assert.Contains("Mines/n/f[1]0//0", texts);

@@ -3,8 +3,10 @@ using System.IO;
 using System.Linq;
 using BrokenGalaxy;
 using BrokenGalaxy.Components;
+using BrokenGalaxy.Data;
 using BrokenGalaxy.Entities;
 using Duality;
+using Duality.Drawing;
 using Duality.Resources;
 using Launcher;
 using Xunit;
@@ -37,6 +39,26 @@ namespace GamePlugin.Tests
 			host.Click("UI/NewGameMenu/Start");
 			host.RunUntil(() => Scene.Current.Name == "Game");
 			return host;
+		}
+
+		/// <summary>
+		/// A map generated directly, without the scenes.
+		/// </summary>
+		internal static GameMap Generate(int width, int height, int aiPlayers)
+		{
+			GameData.Instance.MapParameters = new MapParameters { Width = width, Height = height, AIPlayers = aiPlayers, Systems = width * height * 15 / 100 };
+			GameData.Instance.UseMod(Mod.DEFAULT_MOD);
+			GameData.Instance.GameMap.GenerateMap();
+			return GameData.Instance.GameMap;
+		}
+
+		/// <summary>
+		/// The texts drawn in a frame run for it.
+		/// </summary>
+		internal static string[] Texts(Host host)
+		{
+			host.Frames(1);
+			return DrawDevice.LastFrameTexts.Select(t => t.Text).ToArray();
 		}
 
 		/// <summary>

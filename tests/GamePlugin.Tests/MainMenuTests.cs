@@ -1,7 +1,6 @@
 using System.Linq;
 using BrokenGalaxy;
 using Duality;
-using Duality.Drawing;
 using Duality.Resources;
 using Launcher;
 using Xunit;
@@ -15,12 +14,6 @@ namespace GamePlugin.Tests
 		private static string[] ActiveGroups(Host host)
 		{
 			return GROUPS.Where(g => host.Find(g).Active).ToArray();
-		}
-
-		private static string[] Texts(Host host)
-		{
-			host.Frames(1);
-			return DrawDevice.LastFrameTexts.Select(t => t.Text).ToArray();
 		}
 
 		[Fact]
@@ -54,7 +47,7 @@ namespace GamePlugin.Tests
 
 			MapParameters parameters = GameData.Instance.MapParameters;
 			Assert.Equal((12, 10, 2, 18), (parameters.Width, parameters.Height, parameters.AIPlayers, parameters.Systems));
-			Assert.Equal(new[] { "Width/n12", "Height/n10", "AI Players/n2", "Systems/n18" }, Texts(host));
+			Assert.Equal(new[] { "Width/n12", "Height/n10", "AI Players/n2", "Systems/n18" }, Games.Texts(host));
 
 			host.Click("UI/NewGameMenu/AI/Down");
 			Assert.Equal(1, parameters.AIPlayers);
@@ -68,7 +61,7 @@ namespace GamePlugin.Tests
 			host.Click("UI/OptionsMenu/Volume/Down");
 			host.Click("UI/OptionsMenu/Volume/Down");
 			Assert.Equal(0.8f, DualityApp.UserData.SfxMasterVol, 3);
-			Assert.Contains("Volume/n8", Texts(host));
+			Assert.Contains("Volume/n8", Games.Texts(host));
 			for (int i = 0; i < 5; i++) host.Click("UI/OptionsMenu/Volume/Up");
 			Assert.Equal(1f, DualityApp.UserData.SfxMasterVol);
 
@@ -76,7 +69,7 @@ namespace GamePlugin.Tests
 			Resolution selected = GameData.Instance.GameOptions.SelectedResolution;
 			Assert.NotEqual(0, selected.Width);
 			Assert.Equal(new Vector2(selected.Width, selected.Height), DualityApp.TargetResolution);
-			Assert.Contains($"Resolution/n{selected.Width}x{selected.Height}", Texts(host));
+			Assert.Contains($"Resolution/n{selected.Width}x{selected.Height}", Games.Texts(host));
 
 			// Back from the first size wraps round past Windowed to the last one.
 			host.Click("UI/OptionsMenu/Resolution/Prev");

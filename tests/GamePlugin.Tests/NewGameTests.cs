@@ -15,14 +15,6 @@ namespace GamePlugin.Tests
 {
 	public class NewGameTests
 	{
-		private static GameMap Generate(int width, int height, int aiPlayers)
-		{
-			GameData.Instance.MapParameters = new MapParameters { Width = width, Height = height, AIPlayers = aiPlayers, Systems = width * height * 15 / 100 };
-			GameData.Instance.UseMod(Mod.DEFAULT_MOD);
-			GameData.Instance.GameMap.GenerateMap();
-			return GameData.Instance.GameMap;
-		}
-
 		[Fact]
 		public void StartLoadsAMapAndBuildsItInTheGameScene()
 		{
@@ -40,7 +32,7 @@ namespace GamePlugin.Tests
 		[Fact]
 		public void GenerationPlacesSpacedConnectedSystemsAndOneHomePerPlayer()
 		{
-			GameMap map = Generate(14, 10, 2);
+			GameMap map = Games.Generate(14, 10, 2);
 
 			List<StarSystem> systems = map.Graph.Nodes;
 			Assert.Equal(21, systems.Count);

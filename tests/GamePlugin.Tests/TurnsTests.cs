@@ -25,6 +25,13 @@ namespace GamePlugin.Tests
 			return GameData.Instance.AIPlayers[0];
 		}
 
+		private static StarSystem TestSystem()
+		{
+			var system = new StarSystem();
+			system.PrepareSystem("Test", Mod.DEFAULT_MOD.StarClasses.Values.First(), Mod.DEFAULT_MOD.PlanetModifiers.Values);
+			return system;
+		}
+
 		/// <summary>
 		/// Gives a system to a player with all its planets colonized, so an AI sends its ships away.
 		/// </summary>
@@ -78,8 +85,7 @@ namespace GamePlugin.Tests
 		[Fact]
 		public void AnOwnedSystemBuildsAMineEveryTenTurnsUpToTen()
 		{
-			var system = new StarSystem();
-			system.PrepareSystem("Test", Mod.DEFAULT_MOD.StarClasses.Values.First(), Mod.DEFAULT_MOD.PlanetModifiers.Values);
+			StarSystem system = TestSystem();
 			Own(system, GameData.Instance.HumanPlayer, 0);
 			for (int turn = 0; turn < 19; turn++) system.Update(1);
 			Assert.Equal(1, system.Mines);
@@ -115,10 +121,7 @@ namespace GamePlugin.Tests
 		[Fact]
 		public void TheAiColonizesFromAHomeWithAFreePlanetAndAttacksTheWeakestEnemyWhenSurrounded()
 		{
-			GameData.Instance.MapParameters = new MapParameters { Width = 10, Height = 10, AIPlayers = 1, Systems = 15 };
-			GameData.Instance.UseMod(Mod.DEFAULT_MOD);
-			GameMap map = GameData.Instance.GameMap;
-			map.GenerateMap();
+			GameMap map = Games.Generate(10, 10, 1);
 			Player ai = Ai();
 			StarSystem home = map.Graph.Nodes.Single(s => s.Owner == ai);
 			Planet free = home.Planets.Where(p => p != null && !p.IsColonized).OrderBy(p => p.Class.Type.BaseProduction.Ships).ThenBy(p => p.Class.Type.BaseProduction.Tech).First();
@@ -147,8 +150,7 @@ namespace GamePlugin.Tests
 			Player human = GameData.Instance.HumanPlayer, ai = new Player("AI", Colors.Red);
 			CollisionResult Hit(int fleetShips, Player owner, StarSystem system) =>
 				new FleetSystemCollision { A = new Fleet { Owner = owner, Ships = fleetShips }, B = system }.Solve();
-			var system = new StarSystem();
-			system.PrepareSystem("Test", Mod.DEFAULT_MOD.StarClasses.Values.First(), Mod.DEFAULT_MOD.PlanetModifiers.Values);
+			StarSystem system = TestSystem();
 			Own(system, ai, 6);
 			system.Mines = 5;
 
