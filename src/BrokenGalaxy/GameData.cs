@@ -103,15 +103,13 @@ namespace BrokenGalaxy
         }
 
         /// <summary>
-        /// Requires CurrentMod to be set. The comparer returns -1, 0 or 1 at random, which is not a
-        /// consistent ordering, so the result is only a rough mix.
+        /// Requires CurrentMod to be set. Each name is ordered by a random key drawn once for it, so
+        /// the ordering stays consistent while the sort runs.
         /// </summary>
         internal void ShuffleNames()
         {
             ShuffledSystemNames.Clear();
-            ShuffledSystemNames.AddRange(CurrentMod.SystemNames);
-
-            ShuffledSystemNames.Sort((a, b) => RNG.Next(-1, 2));
+            ShuffledSystemNames.AddRange(CurrentMod.SystemNames.OrderBy(n => RNG.Next()));
         }
 
         /// <summary>

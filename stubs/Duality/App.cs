@@ -127,7 +127,6 @@ namespace Duality
 			foreach (GameObject obj in disposeSchedule.ToArray()) obj.Dispose();
 			disposeSchedule.Clear();
 			Scene.PerformPendingSwitch();
-			Keyboard.EndFrame();
 		}
 
 		/// <summary>

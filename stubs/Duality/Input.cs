@@ -14,7 +14,6 @@ namespace Duality.Input
 		R,
 		S,
 		W,
-		X,
 		Space,
 		Escape,
 		Left,
@@ -73,13 +72,9 @@ namespace Duality.Input
 		}
 	}
 
-	/// <summary>
-	/// A key counts as pressed in the frame that follows its press.
-	/// </summary>
 	public class KeyboardInput
 	{
 		private readonly HashSet<Key> down = new HashSet<Key>();
-		private readonly HashSet<Key> pressed = new HashSet<Key>();
 
 		public event EventHandler<KeyboardKeyEventArgs> KeyDown;
 
@@ -88,26 +83,15 @@ namespace Duality.Input
 			get { return down.Contains(key); }
 		}
 
-		public bool KeyPressed(Key key)
-		{
-			return pressed.Contains(key);
-		}
-
 		public void Press(Key key)
 		{
 			if (!down.Add(key)) return;
-			pressed.Add(key);
 			KeyDown?.Invoke(this, new KeyboardKeyEventArgs(key));
 		}
 
 		public void Release(Key key)
 		{
 			down.Remove(key);
-		}
-
-		internal void EndFrame()
-		{
-			pressed.Clear();
 		}
 	}
 

@@ -40,6 +40,8 @@ namespace GamePlugin.Tests
 				Assert.True((a.Position - b.Position).Length > 1.5f, $"{a.Position} next to {b.Position}")));
 			Assert.True(Graph<StarSystem>.IsGraphConnected(map.Graph.Links, systems.Count));
 			Assert.All(systems, s => Assert.Contains(s.Name, Mod.DEFAULT_MOD.SystemNames));
+			for (int i = 0; i < 20000; i++) GameData.Instance.ShuffleNames();
+			Assert.Equal(Mod.DEFAULT_MOD.SystemNames.OrderBy(n => n), GameData.Instance.ShuffledSystemNames.OrderBy(n => n));
 
 			var homes = systems.Where(s => s.Owner != Player.UNASSIGNED).ToList();
 			Assert.Equal(new[] { "AI_0", "AI_1", "HUMAN" }, homes.Select(s => s.Owner.PlayerName).OrderBy(n => n));

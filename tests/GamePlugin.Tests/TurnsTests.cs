@@ -67,7 +67,7 @@ namespace GamePlugin.Tests
 			var type = new PlanetType { BaseProduction = new Production { Ships = 2, Tech = 1 }, BasePopulation = 10 };
 			var planetClass = new PlanetClass { Type = type, Size = PlanetSize.Medium };
 			planetClass.Images.Add(Vector2.Zero);
-			var rich = new PlanetModifier { Production = new Production { Ships = 1.5f, Tech = 2 }, Population = 1.2f, Growth = 0.4f };
+			var rich = new PlanetModifier { Production = new Production { Ships = 1.5f, Tech = 2 }, Population = 1.2f, Growth = 5 };
 			var planet = new Planet(planetClass, new StarSystem(), new[] { rich });
 
 			planet.ChangeOwner();
@@ -243,24 +243,6 @@ namespace GamePlugin.Tests
 		}
 
 		[Fact]
-		public void XLosesWithTheDefeatShownAndTheMenuOpenAndPaused()
-		{
-			var host = Games.NewGame();
-			host.Click("#UI/GameInfo/Play");
-			host.Hold(Key.X, 1);
-			host.Frames(120);
-
-			TextRenderer indicator = host.Find("#EndGame").GetComponent<TextRenderer>();
-			Assert.Equal(("Defeat", Colors.Red), (indicator.Text.SourceText, indicator.ColorTint));
-			Assert.True(host.Find("#UI/GameMenu/Main").Active);
-			Assert.Equal(Widget.WidgetStatus.Normal, host.Find("#UI/GameMenu/Main/Resume").GetComponent<Widget>().Status);
-			host.Hold(Key.Escape, 1);
-			host.Click("#UI/GameInfo/Play");
-			Assert.True(host.Find("#UI/GameMenu").Active);
-			Assert.Equal(GameSpeed.Pause, GameData.Instance.GameSpeed);
-		}
-
-		[Fact]
 		public void TheGameEndsWhenOneSideHasNoSystemsOrFleetsWhateverIsLeftUnowned()
 		{
 			var host = Games.NewGame();
@@ -269,11 +251,20 @@ namespace GamePlugin.Tests
 			Assert.Equal("Victory", host.Find("#EndGame").GetComponent<TextRenderer>().Text.SourceText);
 
 			host = Games.NewGame();
-			host.Frames(1);
-			Assert.Equal("", host.Find("#EndGame").GetComponent<TextRenderer>().Text.SourceText);
+			host.Click("#UI/GameInfo/Play");
+			host.Frames(60);
+			TextRenderer indicator = host.Find("#EndGame").GetComponent<TextRenderer>();
+			Assert.Equal("", indicator.Text.SourceText);
+			Assert.False(host.Find("#UI/GameMenu").Active);
 			Games.Home().SystemRef.Owner = Player.UNASSIGNED;
-			host.Frames(1);
-			Assert.Equal("Defeat", host.Find("#EndGame").GetComponent<TextRenderer>().Text.SourceText);
+			host.Frames(120);
+			Assert.Equal(("Defeat", Colors.Red), (indicator.Text.SourceText, indicator.ColorTint));
+			Assert.True(host.Find("#UI/GameMenu/Main").Active);
+			Assert.Equal(Widget.WidgetStatus.Normal, host.Find("#UI/GameMenu/Main/Resume").GetComponent<Widget>().Status);
+			host.Hold(Key.Escape, 1);
+			host.Click("#UI/GameInfo/Play");
+			Assert.True(host.Find("#UI/GameMenu").Active);
+			Assert.Equal(GameSpeed.Pause, GameData.Instance.GameSpeed);
 		}
 	}
 }

@@ -8,9 +8,9 @@ namespace BrokenGalaxy.AI
         public override void Update(int inTurnsElapsed, Player inPlayer)
         {
             var gameMap = GameData.Instance.GameMap;
-            // Ordering by a fresh random number per element shuffles the owned systems so no
-            // system always acts first.
-            var myNodes = gameMap.Graph.Nodes.Where(n => n.Owner == inPlayer ).OrderBy(k => new System.Random().Next());
+            // Ordering by a random number per element from the shared generator shuffles the
+            // owned systems so no system always acts first.
+            var myNodes = gameMap.Graph.Nodes.Where(n => n.Owner == inPlayer ).OrderBy(k => RNG.Next());
             foreach (var node in myNodes)
             {
                 // Picks the uncolonized planet with the lowest ship production, ties broken by

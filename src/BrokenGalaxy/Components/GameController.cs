@@ -295,6 +295,9 @@ namespace BrokenGalaxy.Components
             }
             else if (_selection.Source != null && HoveredElement is StarSystemWidget)
             {
+                // Normal unless one of the cases below applies.
+                _children.SetCursorCursor(SpritesAtlas.FRAME_CURSOR_NORMAL);
+
                 // Hovering the source shows the unlink cursor only when that source already has a
                 // standing link.
                 if (HoveredElement == _selection.Source && _persistentLinks.FirstOrDefault(pl => pl.From == _selection.Source) != null)
@@ -381,6 +384,13 @@ namespace BrokenGalaxy.Components
         {
             lock (_persistentLinks)
             {
+                // A link whose source the player has lost is removed, so the new owner does not
+                // inherit it.
+                foreach (PersistentLink lost in _persistentLinks.Where(pl => pl.From.SystemRef.Owner != GameData.Instance.HumanPlayer).ToList())
+                {
+                    RemovePersistentLink(lost.From);
+                }
+
                 foreach (PersistentLink item in _persistentLinks)
                 {
                     // A link only sends ships while the source holds more than 4, so a linked

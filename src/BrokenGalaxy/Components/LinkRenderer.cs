@@ -44,8 +44,9 @@ namespace BrokenGalaxy.Components
 
         float ICmpRenderer.BoundRadius
         {
-            // A fixed culling radius of 10, independent of Rect size.
-            get {return 10; }
+            // Half the diagonal of the scaled Rect, so a long link is kept while any part of it
+            // can be on screen.
+            get {return _rect.Size.Length / 2 * GameObj.Transform.Scale; }
         }
 
         /// <summary>

@@ -136,7 +136,7 @@ namespace BrokenGalaxy.Controllers
 			int playerFleetsAlive = GameObj.ParentScene.FindComponents<FleetComponent>().Where(f => f.FleetRef.Owner == GameData.Instance.HumanPlayer).Count();
 			
 			// Player lost
-			if (playerSystemsAlive == 0 && playerFleetsAlive == 0 || DualityApp.Keyboard.KeyPressed(Key.X))
+			if (playerSystemsAlive == 0 && playerFleetsAlive == 0)
 			{
 				// The guard keeps GameOver from running every frame, which would restart the
 				// end-game tint animation each update.
@@ -744,6 +744,8 @@ namespace BrokenGalaxy.Controllers
 			}
 			else if (_selection.Source != null && HoveredElement is StarSystemWidget)
 			{
+				// Normal unless one of the cases below applies.
+				SetCursorCursor(CursorAtlas.Res.CursorFrame);
 				// The unlink cursor shows only when hovering the source while it has a route. The
 				// second check below can replace it for other targets.
 				if (HoveredElement == _selection.Source && (_persistentLinks.FirstOrDefault( pl => pl.From == _selection.Source) != null))

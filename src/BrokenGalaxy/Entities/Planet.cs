@@ -150,17 +150,17 @@ namespace BrokenGalaxy.Entities
 
         internal void Update(float inTurnsElapsed)
         {
-            // Each modifier's Growth defaults to 1 and is added, so a plain modifier adds a full
-            // 1.0 to the rate.
+            // Each modifier's Growth defaults to 1 and scales the rate, so a plain modifier leaves
+            // it unchanged.
             float growth = 0.1f;
 
             foreach (PlanetModifier modifier in Modifiers)
             {
-                growth += modifier.Growth;
+                growth *= modifier.Growth;
             }
 
-            // Compound growth per call, capped by MaxPopulation afterwards; 10 at rate 1.1 over
-            // one turn becomes 21 before capping.
+            // Compound growth per call, capped by MaxPopulation afterwards; 10 at rate 0.1 over
+            // one turn becomes 11 before capping.
             Population += Population * growth * inTurnsElapsed;
             Population = MathF.Min(MaxPopulation, Population);
         }

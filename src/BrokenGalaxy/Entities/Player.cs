@@ -106,9 +106,8 @@ namespace BrokenGalaxy.Entities
 
         public override int GetHashCode()
         {
-            // The hash also mixes in the AI and colour, so it can differ for players that Equals
-            // treats as the same.
-            return (AI != null ? AI.GetHashCode() : 0) ^ PlayerColor.GetHashCode() ^ PlayerName.GetHashCode();
+            // Only the name, as in Equals, so players that Equals treats as the same hash alike.
+            return PlayerName.GetHashCode();
         }
 
         public void UpdateAI(int inTurnsElapsed)
