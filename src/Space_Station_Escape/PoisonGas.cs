@@ -44,7 +44,11 @@ namespace Space_Station_Escape
 
         public void OnCollisionEnd(Component sender, CollisionEventArgs args)
         {
-            currentlyDamagingPlayer = null;
+            // Only the tracked player leaving stops the damage.
+            if (args.CollideWith.GetComponent<Player>() == currentlyDamagingPlayer)
+            {
+                currentlyDamagingPlayer = null;
+            }
         }
 
         public void OnCollisionSolve(Component sender, CollisionEventArgs args)

@@ -136,6 +136,9 @@ namespace GamePlugin.Tests
 			host.Frames(125);
 			Assert.Equal(70, first.health);
 			Assert.Equal(100, other.GetComponent<Player>().health);
+			Walk(host, Key.D, 30);
+			host.Frames(60);
+			Assert.Equal(60, first.health);
 		}
 
 		[Fact]
