@@ -96,8 +96,6 @@ namespace BrokenGalaxy
             GameData.Instance.ShuffleNames();
 
             // Prepare systems' positions
-            var rnd = RNG;
-            
             // Minimum distance between two star systems is 2
             _minimumSitesDistance = 2.0d;
 
@@ -139,7 +137,7 @@ namespace BrokenGalaxy
             {
                 // A rejected pick decrements s and retries. If Systems exceeds the sites that fit
                 // with spacing, this never terminates.
-                Cell potential = cells[rnd.Next(cells.Count)];
+                Cell potential = cells[RNG.Next(cells.Count)];
                 bool site_in_conflict = true; // Assume it conflicts
 
                 // Make sure we do not select an accepted potential star system
@@ -211,7 +209,7 @@ namespace BrokenGalaxy
             {
                 // Random removals that would disconnect the graph are just retried, so removal
                 // stops only once the half is reached.
-                var link = Graph.Links[rnd.Next(Graph.Links.Count)];
+                var link = Graph.Links[RNG.Next(Graph.Links.Count)];
                 if (Graph<StarSystem>.IsGraphConnected(Graph.Links.Except(new[] { link }), Graph.Nodes.Count))
                 {
                     Graph.Links.Remove(link);

@@ -29,8 +29,7 @@ namespace Space_Station_Escape
                 }
             }
 
-            GameObject myObject = this.GameObj;
-            myObject.Transform.Pos = new Vector3(x, y, -700);
+            this.GameObj.Transform.Pos = new Vector3(x, y, -700);
         }
     }
 }

@@ -62,8 +62,7 @@ namespace BrokenGalaxy.Components
         /// </summary>
         private void FixPosition()
         {
-            Vector3 pos = new Vector3(DualityApp.TargetResolution.X - _renderer.Rect.W, 0, 0);
-            GameObj.Transform.Pos = pos;
+            GameObj.Transform.Pos = new Vector3(DualityApp.TargetResolution.X - _renderer.Rect.W, 0, 0);
         }
 
         /// <summary>

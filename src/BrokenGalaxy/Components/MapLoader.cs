@@ -45,9 +45,7 @@ namespace BrokenGalaxy.Components
 
         private Task LoadAsync(CancellationToken cancellationToken)
         {
-            Task t = Task.Run(Loader);
-
-            return t;
+            return Task.Run(Loader);
         }
 
         /// <summary>
@@ -57,9 +55,9 @@ namespace BrokenGalaxy.Components
         private void Loader()
         {
             GameData.Instance.UseMod(Mod.DEFAULT_MOD);
-            var g = GeneratedPixmaps.Instance.GetPixmap(Constants.GENERATED_RESOURCE + "Nebula1");
-            var s = GeneratedPixmaps.Instance.GetPixmap(Constants.GENERATED_RESOURCE + "Starfield1");
-            var d = GeneratedPixmaps.Instance.GetPixmap(Constants.GENERATED_RESOURCE + "Dark1");
+            GeneratedPixmaps.Instance.GetPixmap(Constants.GENERATED_RESOURCE + "Nebula1");
+            GeneratedPixmaps.Instance.GetPixmap(Constants.GENERATED_RESOURCE + "Starfield1");
+            GeneratedPixmaps.Instance.GetPixmap(Constants.GENERATED_RESOURCE + "Dark1");
 
             GameData.Instance.GameMap.GenerateMap();
         }

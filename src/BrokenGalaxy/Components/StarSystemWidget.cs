@@ -180,9 +180,7 @@ namespace BrokenGalaxy.Components
                 // verticesCount.
                 foreach (VertexC1P3T2 v in _star.GetVertices(_points[(int)PointInfo.Normal].SceneCoords, _extent, circleUV, Colors.White))
                 {
-                    VertexC1P3T2 vv = v;
-
-                    _systemVertices[offset++] = vv;
+                    _systemVertices[offset++] = v;
                 }
 
                 // With no linked system the indicator is still emitted, just transparent, which
@@ -190,9 +188,7 @@ namespace BrokenGalaxy.Components
                 ColorRgba color = _linkedTo != null ? _linkedTo.Owner.PlayerColor : Colors.Transparent;
                 foreach (VertexC1P3T2 v in _link.GetVertices(_points[(int)PointInfo.Normal].SceneCoords, _extent, linkUV, color))
                 {
-                    VertexC1P3T2 vv = v;
-
-                    _systemVertices[offset++] = vv;
+                    _systemVertices[offset++] = v;
                 }
 
                 for (int i = 0; i < _elements.Count; i++)
@@ -203,9 +199,7 @@ namespace BrokenGalaxy.Components
 
                     foreach (VertexC1P3T2 v in _elements[i].GetVertices(_points[(int)PointInfo.Normal].SceneCoords, _extent, uv, SystemRef.Owner.PlayerColor))
                     {
-                        VertexC1P3T2 vv = v;
-
-                        _systemVertices[offset++] = vv;
+                        _systemVertices[offset++] = v;
                     }
                 }
 

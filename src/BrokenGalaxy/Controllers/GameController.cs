@@ -771,7 +771,6 @@ namespace BrokenGalaxy.Controllers
 			if (inWidget != null)
 			{
 				SystemOverlay.Active = true;
-				Vector3 pos = inWidget.GameObj.Transform.Pos;
 				SystemOverlay.Transform.Pos = inWidget.GameObj.Transform.Pos;
 			}
 			else

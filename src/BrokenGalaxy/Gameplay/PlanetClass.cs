@@ -46,8 +46,7 @@ namespace BrokenGalaxy.Gameplay
             {
                 // Size byte 0 gives half the base population, 1 gives the full base and 2 gives
                 // one and a half times it.
-                float value = Type.BasePopulation * ((byte)Size / 2.0f + 0.5f);
-                return value;
+                return Type.BasePopulation * ((byte)Size / 2.0f + 0.5f);
             }
         }
 

@@ -123,8 +123,7 @@ namespace BrokenGalaxy.Generators
                 }
             }
 
-            PixelData ret = new PixelData(inWidth, inHeight, data);
-            return ret;
+            return new PixelData(inWidth, inHeight, data);
         }
     }
 }
