@@ -32,8 +32,8 @@ namespace Duality_
 		{
 
 			// Time.TimeMult is 1.0 at 60 frames per second, so this gives seconds per frame: 1 *
-			// 16.666666 / 1000 ≈ 0.0167.
-			float timeMult = Time.TimeMult * 16.666666f / 1000f;
+			// Time.MsPFMult / 1000 ≈ 0.0167.
+			float timeMult = Time.TimeMult * Time.MsPFMult / 1000f;
 			if (_attractor == null)
 				_attractor = this.GameObj.ParentScene.FindGameObject("Attractor", true);
 			if (_repulsor == null)
