@@ -182,13 +182,13 @@ namespace BrokenGalaxy
 
             // Target total removal is half of the links, the first quarter longest first. For
             // example, with 40 links, 10 go by length and then 10 more at random.
-            int potentialLinksCount = Graph.Links.Count / 2;
+            int linksToRemove = Graph.Links.Count / 2;
 
-            int newLinks = Graph.Links.Count / 4;
+            int longestLinksToRemove = Graph.Links.Count / 4;
             int removed = 0;
             int retryOrder = 0;
             // Start by removing a quarter of the links, longest first, except those necessary to connect everyone else
-            while (removed < newLinks)
+            while (removed < longestLinksToRemove)
             {
                 var link = Graph.Links.OrderByDescending(l => l.Weight).ElementAt(retryOrder);
                 // A link is removed only if the rest stays connected. A link that would split the
@@ -205,7 +205,7 @@ namespace BrokenGalaxy
             }
 
             // Then keep removing random links until half of them are gone, keeping everyone connected
-            while (removed < potentialLinksCount)
+            while (removed < linksToRemove)
             {
                 // Random removals that would disconnect the graph are just retried, so removal
                 // stops only once the half is reached.

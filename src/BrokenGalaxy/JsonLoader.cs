@@ -137,8 +137,8 @@ namespace BrokenGalaxy
 
             // A null path gives an empty file list, so with no existing material the method
             // returns null instead of throwing.
-            var jsonFiles = path != null ? DirectoryOp.GetFiles(path) : new string[0];
-            var imageFiles = jsonFiles.Where((f) => f.EndsWith(".png"));
+            var files = path != null ? DirectoryOp.GetFiles(path) : new string[0];
+            var imageFiles = files.Where((f) => f.EndsWith(".png"));
 
             // An existing material whose name matches atlasName ignoring case wins, and the folder
             // is never read for a PNG in that case.

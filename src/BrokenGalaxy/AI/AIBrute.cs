@@ -15,12 +15,12 @@ namespace BrokenGalaxy.AI
             {
                 // Picks the uncolonized planet with the lowest ship production, ties broken by
                 // lowest tech production; null slots are skipped.
-                var bestPlanets = node.Planets.Where(p => p != null).OrderBy(p => p.Class.Type.BaseProduction.Ships).ThenBy(p => p.Class.Type.BaseProduction.Tech).FirstOrDefault(p => !p.IsColonized);
+                var bestPlanet = node.Planets.Where(p => p != null).OrderBy(p => p.Class.Type.BaseProduction.Ships).ThenBy(p => p.Class.Type.BaseProduction.Tech).FirstOrDefault(p => !p.IsColonized);
 
-                if (bestPlanets != null)
+                if (bestPlanet != null)
                 {
                     if (node.Ships >= Constants.SHIPS_TO_COLONIZE)
-                        _actions.Add(new Colonize { System = node, Planet = bestPlanets });
+                        _actions.Add(new Colonize { System = node, Planet = bestPlanet });
                     // A system with a free planet never sends ships elsewhere, even when it lacks
                     // the ships to colonize yet.
                     continue;

@@ -85,9 +85,9 @@ namespace BrokenGalaxy.Components
             _rect = Rect.Align(Alignment.Center, 0, 0, maxWindowSize, maxWindowSize);
 
             MathF.GetTransformDotVec(GameObj.Transform.Angle, modifierScale, out Vector2 transformDotVec, out Vector2 transformDotVecY);
-            Rect right = _rect.Transformed(originScale, originScale);
-            Vector2 topLeft = right.TopLeft;
-            Vector2 bottomRight = right.BottomRight;
+            Rect scaledRect = _rect.Transformed(originScale, originScale);
+            Vector2 topLeft = scaledRect.TopLeft;
+            Vector2 bottomRight = scaledRect.BottomRight;
 
             // Vertices go top-left, bottom-left, bottom-right, top-right with matching texture
             // corners, as the quad mode expects.

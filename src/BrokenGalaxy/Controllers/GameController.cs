@@ -557,12 +557,12 @@ namespace BrokenGalaxy.Controllers
 					SendShipsIfNotAlreadyEnRoute act = action as SendShipsIfNotAlreadyEnRoute;
 					// Skips the send when a fleet from the same owner is already flying between
 					// these two systems, so the same route does not get duplicate fleets.
-					bool result = GameObj.ParentScene.FindComponents<FleetComponent>().Where(
+					bool alreadyEnRoute = GameObj.ParentScene.FindComponents<FleetComponent>().Where(
 						fc => fc.Source == GetSystemWidget(act.Source) &&
 					fc.Target == GetSystemWidget(act.Destination) &&
 					fc.FleetRef.Owner == act.Source.Owner)
 						.FirstOrDefault() != null;
-					if (!result)
+					if (!alreadyEnRoute)
 					{
 						SendShips(act.Source, act.Destination);
 					}
@@ -698,25 +698,25 @@ namespace BrokenGalaxy.Controllers
 		{
 			// Distinct keeps a collision that was registered more than once from being solved
 			// twice. The list is cleared afterwards, so each collision is handled once per frame.
-			foreach (ICollisionManager collisionStruct in GameData.Instance.Collisions.Distinct())
+			foreach (ICollisionManager collision in GameData.Instance.Collisions.Distinct())
 			{
-				CollisionResult result = collisionStruct.Solve();
+				CollisionResult result = collision.Solve();
 
 				if ((result & CollisionResult.AttackingFleetDestroyed) != 0)
 				{
-					AddExplosion(GetFleetComponent(collisionStruct.A));
+					AddExplosion(GetFleetComponent(collision.A));
 				}
 
 				if ((result & CollisionResult.DefendingFleetDestroyed) != 0)
 				{
-					AddExplosion(GetFleetComponent(collisionStruct.B));
+					AddExplosion(GetFleetComponent(collision.B));
 				}
 
 				// A captured system loses its supply route, so the new owner does not inherit the
 				// old owner's standing orders.
 				if ((result & CollisionResult.StarSystemCaptured) != 0)
 				{
-					RemovePersistentLink(GetSystemWidget(collisionStruct.B));
+					RemovePersistentLink(GetSystemWidget(collision.B));
 				}
 			}
 

@@ -130,14 +130,14 @@ namespace BrokenGalaxy.Entities
         {
             IsColonized = false;
             Population = 0;
-            float growthMultiplier = Class.MaxPopulation;
+            float populationCap = Class.MaxPopulation;
 
             foreach (PlanetModifier modifier in Modifiers)
             {
-                growthMultiplier *= modifier.Population;
+                populationCap *= modifier.Population;
             }
 
-            MaxPopulation = (ushort)MathF.Floor(growthMultiplier);
+            MaxPopulation = (ushort)MathF.Floor(populationCap);
         }
 
         internal void Colonize()

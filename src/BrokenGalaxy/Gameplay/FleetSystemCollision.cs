@@ -54,9 +54,9 @@ namespace BrokenGalaxy.Gameplay
                 // Precondition: B must be a StarSystem when owners differ.
                 StarSystem sSystem = B as StarSystem;
                 result = CollisionResult.AttackingFleetDestroyed;
-                int shipsL = A.Ships;
+                int attackingShips = A.Ships;
                 A.Ships -= sSystem.Mines;
-                sSystem.Mines -= shipsL;
+                sSystem.Mines -= attackingShips;
                 if (A.Ships > 0)
                 {
                     // Any survivors have cleared every mine.

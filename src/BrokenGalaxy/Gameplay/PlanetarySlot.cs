@@ -34,13 +34,13 @@ namespace BrokenGalaxy.Gameplay
         {
             // A roll of 0 to 99 is matched against running totals of the chances, so chances of 20
             // and 30 cover rolls 0-19 and 20-49; rolls beyond the total leave the slot empty.
-            int rng = RNG.Next(100);
+            int roll = RNG.Next(100);
             SlotChance sc = null;
             ushort progValue = 0;
 
             for (int i = 0; i < Chances.Count && sc == null; i++)
             {
-                if (rng < Chances[i].Chance + progValue)
+                if (roll < Chances[i].Chance + progValue)
                 {
                     sc = Chances[i];
                 }
