@@ -53,21 +53,21 @@ namespace Duality_
 				{
 					// Falls from 1 at the marker to 0 at the edge; e.g. distance 30 of 120 gives
 					// 0.75.
-					float distHack = 1 - (minDistance / _affectingDistance);
+					float falloff = 1 - (minDistance / _affectingDistance);
 					if (toAttractor.Length < toRepulsor.Length)
 					{
 						SetTarget(_attractor);
 						// The offset points from the marker to the ball, so subtracting pulls
 						// toward the attractor and adding pushes away from the repulsor.
-						_body.LinearVelocity -= toAttractor * distHack * timeMult * _multiplier;
+						_body.LinearVelocity -= toAttractor * falloff * timeMult * _multiplier;
 					}
 					else
 					{
 						SetTarget(_repulsor);
-						_body.LinearVelocity += toRepulsor * distHack * timeMult * _multiplier;
+						_body.LinearVelocity += toRepulsor * falloff * timeMult * _multiplier;
 					}
 					// Thickness follows the same falloff, at most 5 when touching a marker.
-					_lightning.Thickness = 5f * distHack;
+					_lightning.Thickness = 5f * falloff;
 					_lightning.Active = true;
 				}
 				else
